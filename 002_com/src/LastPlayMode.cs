@@ -1,0 +1,8 @@
+/// <summary>
+/// How the last run ended: Normal when it finished; any other value means a run was left
+/// unfinished and the map offers to restart it.
+/// </summary>
+public enum LastPlayMode
+{
+    Normal = 0,
+}
