@@ -10,8 +10,8 @@ namespace Player
         public static void Register()
         {
             Engine.RegisterScene("TitleScene", Title);
-            Engine.RegisterScene("MapScene", () => { });
-            Engine.RegisterScene("GameScene", () => { });
+            Engine.RegisterScene("MapScene", Map);
+            Engine.RegisterScene("GameScene", Game);
         }
 
         // The boot scene: the kept managers, the camera and the title's canvas. What the scripts
