@@ -21,8 +21,8 @@ public class GameIAPManager
 
     private static void InitAllProducts()
     {
-        // The price refresh runs only once the payment manager's init callback fires, after the
-        // products below have been added.
+        // The price refresh runs only once the payment manager's init callback fires (on PC at
+        // once, before the products below are added).
         SingletonMono<GameworkPaymentMgr>.Instance.Init(() =>
         {
             RequestNetworkPrice(UpdateItems);
@@ -97,6 +97,7 @@ public class GameIAPManager
         }
         Buyinternal(item, (msg) =>
         {
+            SingletonMonoBehaviour<GameManager>.Instance.SetShopDataPurchased(productId);
             if (onSuccess != null) onSuccess(productId);
         }, (msg) =>
         {

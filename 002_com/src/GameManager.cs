@@ -56,6 +56,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         SetBatMasterDatas();
         SetEnemyMasterDatas();
         SetMissionMasterDatas();
+        GameIAPManager.Init();
     }
 
     #region セーブデータ
@@ -393,6 +394,30 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
     public void SetLastPlayMode(LastPlayMode mode)
     {
         GameData.lastPlayMode = (int)mode;
+        Save();
+    }
+
+    /// <summary>
+    /// A paid purchase: its ShopData flag (1 = bought) and the PlayerPrefs key the map reads.
+    /// </summary>
+    public void SetShopDataPurchased(string productId)
+    {
+        if (productId == ShopData.ID_CoinX3NoAd)
+        {
+            ShopData.CoinX3NoAd = 1;
+            PlayerPrefs.SetString("noad", "true");
+        }
+        else if (productId == ShopData.ID_ThunderBat)
+        {
+            ShopData.ThunderBat = 1;
+            PlayerPrefs.SetString("thunderbat", "true");
+        }
+        else if (productId == ShopData.ID_LegendBat)
+        {
+            ShopData.LegendBat = 1;
+            PlayerPrefs.SetString("legendbat", "true");
+        }
+        PlayerPrefs.Save();
         Save();
     }
     #endregion

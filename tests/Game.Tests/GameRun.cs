@@ -14,7 +14,8 @@ using Xunit;
 namespace Game.Tests
 {
     // One run of the Player in this process, on its own data folder. Restart() is a new launch:
-    // the process-wide state a real restart would drop (the save store's cache) is dropped too.
+    // the process-wide state a real restart would drop (the save store's cache, the shop's init flag)
+    // is dropped too.
     public sealed class GameRun : IDisposable
     {
         public readonly string Data;
@@ -34,6 +35,7 @@ namespace Game.Tests
                 FieldInfo f = typeof(XPlayerPrefs).GetField(field, BindingFlags.Static | BindingFlags.NonPublic);
                 f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : null);
             }
+            typeof(GameIAPManager).GetField("IsInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             TapDB.Calls.Clear();
             Log.Clear();
             Engine.Verbose = true;

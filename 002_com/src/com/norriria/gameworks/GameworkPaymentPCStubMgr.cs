@@ -28,8 +28,7 @@ namespace com.norriria.gameworks
             }
         }
         /// <summary>
-        /// Reading this creates the instance if none exists, and Awake sets the flag, so it reads
-        /// true after first access.
+        /// Reading this creates the instance if none exists; it reads true once Init has run.
         /// </summary>
         public static bool Initialized { get { return Instance.m_bInitialized; } }
         private bool m_bInitialized = false;
@@ -53,7 +52,6 @@ namespace com.norriria.gameworks
             {
                 s_instance = this;
                 DontDestroyOnLoad(gameObject);
-                m_bInitialized = true;
             }
         }
 
@@ -124,8 +122,7 @@ namespace com.norriria.gameworks
         }
         public void Init(Action onInitCallback)
         {
-            // Awake already sets this flag, and a repeat call returns before storing or invoking
-            // the callback.
+            // A repeat call returns before storing or invoking the callback.
             if(m_bInitialized)
             {
                 return;
