@@ -1,8 +1,12 @@
 // Stand-in for the BestHTTP client: a request sent with System.Net.Http, whose callback is
 // delivered on the engine stand-in's frame loop, as BestHTTP delivers it on Unity's main thread.
+// The stand-in waits for the reply in Send (the callback still comes on the frame loop), so a run
+// is the same whatever the network's speed. It reaches only this machine: a host the code names is
+// sent to the address HTTPManager.Hosts gives it, and a host not listed there is unreachable.
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
-using System.Threading.Tasks;
 using UnityEngine;
 
 namespace BestHTTP
@@ -52,35 +56,49 @@ namespace BestHTTP
         public HTTPRequest Send()
         {
             State = HTTPRequestStates.Processing;
-            Task.Run(async () =>
+            HTTPResponse response = null;
+            try
             {
-                HTTPResponse response = null;
-                try
+                Uri target = HTTPManager.Hosts.TryGetValue(uri.Host, out string local)
+                    ? new Uri(new Uri(local), uri.PathAndQuery)
+                    : uri;
+                if (!target.IsLoopback)
                 {
-                    using (HttpClient client = new HttpClient { Timeout = Timeout })
-                    using (HttpResponseMessage reply = await client.GetAsync(uri))
+                    throw new HttpRequestException("no route to " + uri.Host + " from this machine (HTTPManager.Hosts)");
+                }
+                using (SocketsHttpHandler handler = new SocketsHttpHandler { ConnectTimeout = ConnectTimeout })
+                using (HttpClient client = new HttpClient(handler) { Timeout = Timeout })
+                using (HttpResponseMessage reply = client.Send(new HttpRequestMessage(HttpMethod.Get, target)))
+                using (MemoryStream body = new MemoryStream())
+                {
+                    reply.Content.ReadAsStream().CopyTo(body);
+                    response = new HTTPResponse
                     {
-                        response = new HTTPResponse
-                        {
-                            Data = await reply.Content.ReadAsByteArrayAsync(),
-                            IsSuccess = reply.IsSuccessStatusCode,
-                        };
-                        State = HTTPRequestStates.Finished;
-                    }
+                        Data = body.ToArray(),
+                        IsSuccess = reply.IsSuccessStatusCode,
+                    };
+                    State = HTTPRequestStates.Finished;
                 }
-                catch (TaskCanceledException e)
-                {
-                    Exception = e;
-                    State = HTTPRequestStates.TimedOut;
-                }
-                catch (Exception e)
-                {
-                    Exception = e;
-                    State = HTTPRequestStates.Error;
-                }
-                Engine.Post(() => callback(this, response));
-            });
+            }
+            catch (OperationCanceledException e)
+            {
+                Exception = e;
+                State = HTTPRequestStates.TimedOut;
+            }
+            catch (Exception e)
+            {
+                Exception = e;
+                State = HTTPRequestStates.Error;
+            }
+            Engine.Post(() => callback(this, response));
             return this;
         }
+    }
+
+    // BestHTTP's global settings; Hosts is the stand-in's own: host name -> base address on this
+    // machine (e.g. "http://127.0.0.1:5000/"), as a device's hosts file would point it.
+    public static class HTTPManager
+    {
+        public static readonly Dictionary<string, string> Hosts = new Dictionary<string, string>();
     }
 }

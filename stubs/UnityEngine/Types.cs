@@ -378,17 +378,16 @@ namespace UnityEngine
         public virtual int height { get; protected set; }
     }
 
+    // A texture of a size and no pixels: the stand-in has no renderer.
     public class Texture2D : Texture
     {
-        internal byte[] data = new byte[0];
-
         public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
         }
 
-        // Reads the size from a PNG header; the pixels are kept as they came.
+        // Takes the size from a PNG header (the images the game downloads); the pixels are dropped.
         public bool LoadImage(byte[] bytes)
         {
             if (bytes == null || bytes.Length < 24 || bytes[1] != 'P' || bytes[2] != 'N' || bytes[3] != 'G')
@@ -397,24 +396,22 @@ namespace UnityEngine
             }
             width = bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
             height = bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23];
-            data = bytes;
             return true;
         }
 
+        // Encoding pixels is the renderer's business and there are none here: the JPG is empty.
         public byte[] EncodeToJPG()
         {
-            return data;
+            return new byte[0];
         }
     }
 
     public static class ScreenCapture
     {
-        // The renderer's stand-in: the screen is its text dump.
+        // A blank screenshot of the screen's size (the screen itself is the text dump).
         public static Texture2D CaptureScreenshotAsTexture()
         {
-            Texture2D tex = new Texture2D(Screen.width, Screen.height);
-            tex.data = System.Text.Encoding.UTF8.GetBytes(Engine.Dump());
-            return tex;
+            return new Texture2D(Screen.width, Screen.height);
         }
     }
 }
