@@ -56,6 +56,9 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         SetBatMasterDatas();
         SetEnemyMasterDatas();
         SetMissionMasterDatas();
+
+        GameworksTrackerMgr.Instance.Init();
+        GameConsts.CheckJailBroken();
     }
 
     #region セーブデータ

@@ -4,7 +4,8 @@ namespace com.norriria.gameworks
 {
     /// <summary>
     /// Lazily finds the live object of type T, or creates one on its own object named after T when
-    /// none exists, and caches it.
+    /// none exists (kept across scene loads, as the managers it makes serve the whole game), and
+    /// caches it.
     /// </summary>
     public class SingletonMono<T> : MonoBehaviour where T : MonoBehaviour
     {
@@ -20,6 +21,7 @@ namespace com.norriria.gameworks
                     if (instance == null)
                     {
                         instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                        DontDestroyOnLoad(instance.gameObject);
                     }
                 }
                 return instance;
