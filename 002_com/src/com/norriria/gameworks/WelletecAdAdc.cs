@@ -77,6 +77,10 @@ namespace com.norriria.gameworks
 
 
                         }
+                        else
+                        {
+                            onFail.Invoke("Request Finished without success");
+                        }
 
                         break;
 
