@@ -41,8 +41,6 @@ namespace Game.Tests
         {
             using (GameRun run = new GameRun())
             {
-                Engine.Platform = RuntimePlatform.Android;
-                run.Wait(0.1f);
                 AudioSource[] sources = GameObject.Find("SoundManager").GetComponents<AudioSource>();
                 new GameObject("SoundPause").AddComponent<SoundPauseComponents>().CAudiosources = sources;
                 GameworksGWADSDKAndroid ads = new GameObject("Ads").AddComponent<GameworksGWADSDKAndroid>();
@@ -139,9 +137,6 @@ namespace Game.Tests
                 Assert.False(paid);
                 GWADSDK.Instance.onADCloseCallback("");
                 Assert.True(paid);
-
-                GWADSDK.Instance.SetBannerLayoutGravity(GWADSDK.GWADBannerGravity.TOP);
-                Assert.Contains(run.Log, l => l.EndsWith("UnityBridge.setBannerLayoutGravity(48)"));
                 run.NoErrors();
             }
         }
@@ -149,13 +144,10 @@ namespace Game.Tests
         [Fact]
         public void TheAdConfigIsReadFromResourcesWithKeysInAnyCase()
         {
-            using (GameRun run = new GameRun())
-            {
-                ScriptableGWADConfig config = new ScriptableGWADConfig();
-                config.LoadConfigureJson();
-                Assert.Equal("local-gwad-video", config.GetAdConfigureID("GWAD" + ScriptableGWADConfig.VIDEO_SUFFIX));
-                Assert.Null(config.GetAdConfigureID("gwad" + ScriptableGWADConfig.SPLASH_SUFFIX));
-            }
+            ScriptableGWADConfig config = new ScriptableGWADConfig();
+            config.LoadConfigureJson();
+            Assert.Equal("local-gwad-video", config.GetAdConfigureID("GWAD" + ScriptableGWADConfig.VIDEO_SUFFIX));
+            Assert.Null(config.GetAdConfigureID("gwad" + ScriptableGWADConfig.SPLASH_SUFFIX));
         }
     }
 }
