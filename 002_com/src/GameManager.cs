@@ -57,6 +57,8 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         SetEnemyMasterDatas();
         SetMissionMasterDatas();
         GameIAPManager.Init();
+        GameworksTrackerMgr.Instance.Init();
+        GameConsts.CheckJailBroken();
     }
 
     #region セーブデータ
