@@ -160,7 +160,7 @@ namespace DG.Tweening
         {
             foreach (Tween t in tweens.ToList())
             {
-                if (t.active && !Engine.Guard(t.target as Component, () => t.Update(dt)))
+                if (t.active && !Engine.Guard(t.target as Component, () => t.Update(t.independentUpdate ? dt : dt * Time.timeScale)))
                 {
                     t.active = false;
                 }
@@ -194,6 +194,7 @@ namespace DG.Tweening
             TweenerCore<float, float, FloatOptions> t = DOTween.To(() => none, v => none = v, 1, delay);
             t.ease = Ease.Linear;
             t.onComplete = callback;
+            t.independentUpdate = ignoreTimeScale;
             return t;
         }
     }

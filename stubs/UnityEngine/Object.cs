@@ -214,6 +214,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
+            Engine.FillAssets(c);
             if (activeInHierarchy)
             {
                 Engine.Wake(c);

@@ -100,6 +100,26 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public static int Abs(int value)
+        {
+            return Math.Abs(value);
+        }
+
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
+        }
+
+        public static int Min(int a, int b)
+        {
+            return Math.Min(a, b);
+        }
+
+        public static float Min(float a, float b)
+        {
+            return Math.Min(a, b);
+        }
+
         public static int CeilToInt(float f)
         {
             return (int)Math.Ceiling(f);
@@ -131,12 +151,18 @@ namespace UnityEngine
     {
         public static float time
         {
-            get { return Engine.Time; }
+            get { return Engine.ScaledTime; }
         }
 
         public static float deltaTime
         {
-            get { return Engine.FrameTime; }
+            get { return Engine.FrameTime * Engine.TimeScale; }
+        }
+
+        public static float timeScale
+        {
+            get { return Engine.TimeScale; }
+            set { Engine.TimeScale = value; }
         }
     }
 
