@@ -395,6 +395,61 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         GameData.lastPlayMode = (int)mode;
         Save();
     }
+
+    /// <summary>
+    /// 0 = right-handed batter, 1 = left-handed.
+    /// </summary>
+    public void SetGameDataLastPos(int pos)
+    {
+        GameData.lastPos = pos;
+        Save();
+    }
+
+    /// <summary>
+    /// Saves the run that the game scene keeps in the playing fields.
+    /// </summary>
+    public void SetGameDataPlaying()
+    {
+        Save();
+    }
+
+    /// <summary>
+    /// Adds the stars of the missions cleared (1) to the stage's difficulty; starAllNum counts
+    /// every star held.
+    /// </summary>
+    public void SetGameDataStar(int stage, int difficulty, List<int> clearList)
+    {
+        List<int> stars = GameData.starList[stage - 1][difficulty - 1];
+        for (int i = 0; i < clearList.Count; i++)
+        {
+            if (clearList[i] == 1)
+            {
+                stars[i] = 1;
+            }
+        }
+        int all = 0;
+        GameData.starList.ForEach(s => s.ForEach(d => d.ForEach(n => all += n)));
+        GameData.starAllNum = all;
+        Save();
+    }
+
+    /// <summary>
+    /// A first clear of a difficulty raises the stage's count of difficulties cleared.
+    /// </summary>
+    public void SetGameDataStageClear(int stage, int difficulty)
+    {
+        if (GameData.stageList[stage - 1] < difficulty)
+        {
+            GameData.stageList[stage - 1] = difficulty;
+        }
+        Save();
+    }
+
+    public void SetGameDataHighScore(int difficulty, int score)
+    {
+        GameData.highScoreList[difficulty - 1] = score;
+        Save();
+    }
     #endregion
 
     public void ReviewPlease()

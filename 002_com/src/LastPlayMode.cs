@@ -5,4 +5,8 @@
 public enum LastPlayMode
 {
     Normal = 0,
+    /// <summary>
+    /// A stage or challenge run is under way; GameData's playing fields hold it.
+    /// </summary>
+    Playing = 1,
 }

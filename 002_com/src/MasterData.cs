@@ -45,7 +45,22 @@ public class EnemyMasterData
     public int DIFFICULTY;
     public int HP;
     public int ATK;
+    /// <summary>
+    /// Coins for bringing the UFO down; a run earns the share of its HP it took.
+    /// </summary>
     public int COIN;
+    /// <summary>
+    /// Mission 2: the max combo to reach (also the challenge's second mission).
+    /// </summary>
+    public int MISSION2;
+    /// <summary>
+    /// Mission 3: the perfect hits (specials count) to make.
+    /// </summary>
+    public int MISSION3;
+    /// <summary>
+    /// Mission 4: win within this many balls.
+    /// </summary>
+    public int MISSION4;
 }
 
 /// <summary>
