@@ -228,5 +228,5 @@ public class ResultScoreController : MonoBehaviour
         }
     }
 
-    public int count = 0;
+    public static int count = 0;
 }
