@@ -125,6 +125,24 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         gameData = gameJson == "" ? CreateGameData() : FrameworkUtils.JsonDeserialize<GameData>(gameJson);
         shopData = shopJson == "" ? new ShopData() : FrameworkUtils.JsonDeserialize<ShopData>(shopJson);
         Save();
+        UpdateMissionList();
+    }
+
+    /// <summary>
+    /// Missions not yet claimed follow the star count: SEE once starAllNum reaches the mission's
+    /// starNum, else KEEP. Called on load and wherever stars change.
+    /// </summary>
+    public void UpdateMissionList()
+    {
+        List<MissionMasterData> missions = GetMissionMasterDatas();
+        for (int i = 0; i < missions.Count; i++)
+        {
+            if (GameData.missionList[i] != (int)Status.DONE)
+            {
+                GameData.missionList[i] = (int)(GameData.starAllNum >= missions[i].starNum ? Status.SEE : Status.KEEP);
+            }
+        }
+        Save();
     }
 
     private GameData CreateGameData()

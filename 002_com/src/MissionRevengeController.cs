@@ -143,24 +143,24 @@ public class MissionRevengeController : MonoBehaviour
         HighScoreNum10m.gameObject.SetActive((numDigit >= 8));
         // The active check reads the state set on the line above, so SetNum only runs on digits
         // that are visible.
-        if(HighScoreNum10m.gameObject.activeInHierarchy){ HighScoreNum10m.SetNum(n1, isFlash:false); }
+        if(HighScoreNum10m.gameObject.activeInHierarchy){ HighScoreNum10m.SetNum(n1, false); }
 
         // 百万の位
         int n2 = Mathf.FloorToInt((cNum - n1 * 10000000) / 1000000 );
         HighScoreNum1m.gameObject.SetActive((numDigit >= 7));
         // The millions comma appears together with the millions digit, from 7 digits up.
         HighScoreNumComma1m.gameObject.SetActive((numDigit >= 7));
-        if(HighScoreNum1m.gameObject.activeInHierarchy){ HighScoreNum1m.SetNum(n2, isFlash:false); }
+        if(HighScoreNum1m.gameObject.activeInHierarchy){ HighScoreNum1m.SetNum(n2, false); }
 
         // 十万の位
         int n3 = Mathf.FloorToInt((cNum - n1 * 10000000 - n2 * 1000000) / 100000);
         HighScoreNum100t.gameObject.SetActive((numDigit >= 6));
-        if(HighScoreNum100t.gameObject.activeInHierarchy){ HighScoreNum100t.SetNum(n3, isFlash:false); }
+        if(HighScoreNum100t.gameObject.activeInHierarchy){ HighScoreNum100t.SetNum(n3, false); }
 
         // 一万の位
         int n4 = Mathf.FloorToInt((cNum - n1 * 10000000 - n2 * 1000000 - n3 * 100000) / 10000 );
         HighScoreNum10t.gameObject.SetActive((numDigit >= 5));
-        if(HighScoreNum10t.gameObject.activeInHierarchy){ HighScoreNum10t.SetNum(n4, isFlash:false); }
+        if(HighScoreNum10t.gameObject.activeInHierarchy){ HighScoreNum10t.SetNum(n4, false); }
 
         // 千の位
         int n5 = Mathf.FloorToInt((cNum - n1 * 10000000 - n2 * 1000000 - n3 * 100000 - n4 * 10000) / 1000 );
@@ -168,23 +168,23 @@ public class MissionRevengeController : MonoBehaviour
         // The thousands comma appears from 4 digits up. Example: 1000 shows "1,000", and 999 shows
         // no comma.
         HighScoreNumComma1t.gameObject.SetActive((numDigit >= 4));
-        if(HighScoreNum1t.gameObject.activeInHierarchy){ HighScoreNum1t.SetNum(n5, isFlash:false); }
+        if(HighScoreNum1t.gameObject.activeInHierarchy){ HighScoreNum1t.SetNum(n5, false); }
 
         // 百の位
         int n6 = Mathf.FloorToInt((cNum - n1 * 10000000 - n2 * 1000000 - n3 * 100000 - n4 * 10000 - n5 * 1000) / 100 );
         HighScoreNum100.gameObject.SetActive((numDigit >= 3));
-        if(HighScoreNum100.gameObject.activeInHierarchy){ HighScoreNum100.SetNum(n6, isFlash:false); }
+        if(HighScoreNum100.gameObject.activeInHierarchy){ HighScoreNum100.SetNum(n6, false); }
 
         // 十の位
         int n7 = Mathf.FloorToInt((cNum - n1 * 10000000 - n2 * 1000000 - n3 * 100000 - n4 * 10000 - n5 * 1000 - n6 * 100) / 10 );
         HighScoreNum10.gameObject.SetActive((numDigit >= 2));
-        if(HighScoreNum10.gameObject.activeInHierarchy){ HighScoreNum10.SetNum(n7, isFlash:false); }
+        if(HighScoreNum10.gameObject.activeInHierarchy){ HighScoreNum10.SetNum(n7, false); }
 
         // 一の位
         int n8 = cNum - n1 * 10000000 - n2 * 1000000 - n3 * 100000 - n4 * 10000 - n5 * 1000 - n6 * 100 - n7 * 10;
         // The ones digit is always shown, so a score of 0 still displays a single "0".
         HighScoreNum1.gameObject.SetActive(true);
-        HighScoreNum1.SetNum(n8, isFlash:false);
+        HighScoreNum1.SetNum(n8, false);
     }
 
     /// <summary>

@@ -86,6 +86,17 @@ namespace UnityEngine.UI
         }
     }
 
+    // A text field; the typed text is set through text.
+    public class InputField : Behaviour
+    {
+        public string text = "";
+
+        internal override string Describe()
+        {
+            return "input=\"" + text + "\"";
+        }
+    }
+
     public class Button : Behaviour
     {
         public class ButtonClickedEvent : UnityEvent
