@@ -30,6 +30,8 @@ namespace Player
             uiHud.transform.Find("runAnimation").Find("ufo").GetComponent<RunAnimationUfoController>();
             GameObject uiWeapon = ui.Find("UiWeapon").gameObject;
             GameObject uiWindow = ui.Find("UiWindow").gameObject;
+            // The backdrop lies under every window.
+            uiWindow.transform.Find("BlackAlpha");
 
             GameObject txt = Engine.Root("HomeTxtManager");
             txt.AddComponent<HomeTxtManager>();

@@ -7,13 +7,14 @@ namespace Game.Tests
 {
     public class MapTests
     {
-        // A returning player's launch: the save is prepared (then saved), the title loads the map.
+        // A returning player's launch: the save is prepared and saved through a setter, then the
+        // title loads the map.
         public static GameRun OpenMap(Action<GameData> prepare = null)
         {
             GameRun run = new GameRun();
             GameRun.Manager.FirstPlay = 1;
             prepare?.Invoke(GameRun.Manager.GameData);
-            GameRun.Manager.UpdateMissionList();
+            GameRun.Manager.SetGameDataLastStage(GameRun.Manager.GameData.lastStage);
             run.Restart();
             run.Wait(5);
             Assert.Equal("MapScene", Engine.ActiveScene);
