@@ -128,27 +128,14 @@ public class GameController : MonoBehaviour
         GameManager.Instance.SetLastPlayMode(LastPlayMode.Playing);
     }
 
-    private struct Bat
-    {
-        public int HP;
-        public int STR;
-        public float CRIpower;
-        public int CRIlength;
-    }
-
     /// <summary>
-    /// The stats of a bat at its level from the bat master data; an evolved bat (2) takes the
-    /// EVOLUTION stats.
+    /// The stats of a bat at its level; an evolved bat (2) has its evolution stats.
     /// </summary>
-    private Bat BatStat(int num)
+    private BatData BatStat(int num)
     {
-        BatMasterData m = GameManager.Instance.GetBatMasterDatas()[num - 1];
-        int lv = data.batList[num - 1] - 1;
-        if (data.batEvolutionList[num - 1] == 2)
-        {
-            return new Bat { HP = m.HP_EVOLUTION, STR = m.STR_EVOLUTION, CRIpower = m.CRI_POWER_EVOLUTION, CRIlength = m.CRI_LENGTH_EVOLUTION };
-        }
-        return new Bat { HP = m.HP[lv], STR = m.STR[lv], CRIpower = m.CRI_POWER[lv], CRIlength = m.CRI_LENGTH[lv] };
+        BatData bat = new BatData();
+        bat.SetBatData(num, data.batList[num - 1], data.batEvolutionList[num - 1] == 2);
+        return bat;
     }
 
     /// <summary>
@@ -387,7 +374,7 @@ public class GameController : MonoBehaviour
 
     private void OnExplotion()
     {
-        Bat bat = BatStat(batNum);
+        BatData bat = BatStat(batNum);
         int before = data.playingEnemyHp;
         int dmg = Mathf.Min(Damage(hitCode, bat.STR, bat.CRIpower), before);
         data.playingEnemyHp -= dmg;

@@ -127,7 +127,6 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         string shopJson = XPlayerPrefs.GetString(KEY_SHOP_DATA, "");
         gameData = gameJson == "" ? CreateGameData() : FrameworkUtils.JsonDeserialize<GameData>(gameJson);
         shopData = shopJson == "" ? new ShopData() : FrameworkUtils.JsonDeserialize<ShopData>(shopJson);
-        Save();
         UpdateMissionList();
     }
 
@@ -475,7 +474,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         int all = 0;
         GameData.starList.ForEach(s => s.ForEach(d => d.ForEach(n => all += n)));
         GameData.starAllNum = all;
-        Save();
+        UpdateMissionList();
     }
 
     /// <summary>
