@@ -855,7 +855,7 @@ public class HomeController : MonoBehaviour {
         // The scene loads only when the HUD transition ends; GoGameRestart clears every
         // TransitionEndEvent listener.
         uiHudController.TransitionEndEvent.AddListener(GoGameRestart);
-        uiHudController.OnPlayBall();
+        uiHudController.ShowTransitionRestartGame();
     }
 
     private void GoGameRestart() {

@@ -204,7 +204,7 @@ public class UiHudController : MonoBehaviour
         footerController.SetMissionAlert(missionList);
     }
 
-    void ShowTransitionRestartGame()
+    public void ShowTransitionRestartGame()
     {
         transitionBlackController.myEvent.AddListener(OnShowTranstionRestartGame);
         transitionBlackController.InTransition();

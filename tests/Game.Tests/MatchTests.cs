@@ -247,7 +247,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnInterruptedRunResumesFromItsSave()
+        public void AnInterruptedRunResumesFromTheMapsRestartNotice()
         {
             using (GameRun run = Batter.Play())
             {
@@ -257,7 +257,8 @@ namespace Game.Tests
                 run.Restart();
                 Assert.Equal((int)LastPlayMode.Playing, Batter.Data.lastPlayMode);
                 run.Wait(5);
-                GameRun.Manager.LoadSceneGame();
+                run.Do("click WindowRestart/ButtonYes", "wait 1.1");
+                Assert.Equal("GameScene", Engine.ActiveScene);
                 run.Wait(1.6f);
                 string screen = run.Screen();
                 Assert.DoesNotContain("BatSelect", screen);
