@@ -673,8 +673,83 @@ public class HomeController : MonoBehaviour {
 
     /// <summary>
     /// HUD：ショップ
+    /// The shop panel holds the three entries of obj (0 noad, 1 legendbat, 2 thunderbat); each
+    /// buys its product through the store.
     /// </summary>
     private void HudOnShop() {
+        CustomDebug.log("[HomeController] HudOnShop");
+
+        uiSetIsDisable(true);
+        for (int i = 0; i < obj.Length; i++) {
+            obj[i].GetComponent<Button>().onClick.RemoveAllListeners();
+        }
+        obj[0].GetComponent<Button>().onClick.AddListener(OnBuyNoAd);
+        obj[1].GetComponent<Button>().onClick.AddListener(OnBuyLegendBat);
+        obj[2].GetComponent<Button>().onClick.AddListener(OnBuyThunderBat);
+        Button buttonClose = ShopUi.transform.Find("ButtonClose").GetComponent<Button>();
+        buttonClose.onClick.RemoveAllListeners();
+        buttonClose.onClick.AddListener(OnCloseShop);
+        ShopUi.showUi();
+    }
+
+    private newUI ShopUi {
+        get { return obj[0].transform.parent.GetComponent<newUI>(); }
+    }
+
+    private void OnCloseShop() {
+        ShopUi.hideUi();
+        uiSetIsDisable(false);
+    }
+
+    private void OnBuyNoAd() {
+        BuyShopItem(ShopData.ID_CoinX3NoAd);
+    }
+
+    private void OnBuyLegendBat() {
+        BuyShopItem(ShopData.ID_LegendBat);
+    }
+
+    private void OnBuyThunderBat() {
+        BuyShopItem(ShopData.ID_ThunderBat);
+    }
+
+    private void BuyShopItem(string productId) {
+        CustomDebug.log("[HomeController] BuyShopItem / " + productId);
+        ShopUi.hideUi();
+        GameIAPManager.BuyItem(productId, OnPurchaseSuccess, (string msg) => OpenWindowError());
+    }
+
+    /// <summary>
+    /// The store took the payment (GameManager has saved the flag): the entry is hidden, a bat
+    /// joins the armory (legend 11, thunder 12, in obj order) and the thank-you window opens.
+    /// </summary>
+    private void OnPurchaseSuccess(string productId) {
+        bool isNoAd = productId == ShopData.ID_CoinX3NoAd;
+        bool isLegendBat = productId == ShopData.ID_LegendBat;
+        bool isThunderBat = productId == ShopData.ID_ThunderBat;
+        int itemNum = isNoAd ? 0 : isLegendBat ? 1 : 2;
+        obj[itemNum].SetActive(false);
+
+        if (!isNoAd) {
+            int batNum = (int)(isLegendBat ? WeaponNum.WEAPON_NUMBER.ANNAORTHER : WeaponNum.WEAPON_NUMBER.OPTIONBAT);
+            GameManager.Instance.SetGameDataBatList(batNum, 1);
+            GameManager.Instance.SetGameDataLastBat(batNum);
+            if (UiWeapon.activeInHierarchy) {
+                uiWeaponController.OnBatShopBuy(GameManager.Instance.GameData);
+            }
+        }
+
+        uiWindowController.EventOnClose.RemoveAllListeners();
+        uiWindowController.EventOnClose.AddListener(OnCloseWindowThankyouShop);
+        uiWindowController.OpenWindowThankyouShop(isNoAd, isThunderBat, isLegendBat);
+
+        UnityEvent[] purchaseEvents = { EventPurchaseSuccsess1, EventPurchaseSuccsess2, EventPurchaseSuccsess3 };
+        purchaseEvents[itemNum].Invoke();
+    }
+
+    private void OnCloseWindowThankyouShop() {
+        uiWindowController.EventOnClose.RemoveAllListeners();
+        uiSetIsDisable(false);
     }
 
     /// <summary>

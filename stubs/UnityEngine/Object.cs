@@ -337,6 +337,11 @@ namespace UnityEngine
         public Vector3 localPosition = Vector3.zero;
         public Vector3 localScale = Vector3.one;
 
+        public Transform parent
+        {
+            get { return parentInternal; }
+        }
+
         internal Transform root
         {
             get

@@ -164,6 +164,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheNoAdsPurchaseTriplesTheCoinsWithoutAVideo()
+        {
+            using (GameRun run = Batter.Play(prepare: m => m.SetShopDataPurchased(ShopData.ID_CoinX3NoAd)))
+            {
+                Batter.Swings(run, 0, 8);
+                run.Do("wait 5", "click ButtonNext", "wait 2.5");
+                Assert.Contains("FukidashiNoAdx3Coin", run.Screen());
+                run.Wait(2);
+                Assert.Equal(120, Batter.Data.coin);
+                Assert.DoesNotContain("FukidashiAd", run.Screen());
+                Assert.Equal(-1, run.TimeOf("tapdb: onEvent(AdCoin"));
+                run.NoErrors();
+            }
+        }
+
+        [Fact]
         public void EveryThirdReturnFromTheResultCountsToTheInterstitial()
         {
             // Stage 10, Ex: ATK 90 breaks bat 1 (HP 100) on the second miss.
