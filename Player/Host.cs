@@ -41,7 +41,8 @@ namespace Player
             }
         }
 
-        // wait <seconds> | click <name or a/b/c path> | tap | key escape | screen | quit
+        // wait <seconds> | click <name or a/b/c path> | type <name or path> <text> | tap |
+        // key escape | screen | quit
         public void Execute(string line)
         {
             string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
@@ -57,6 +58,9 @@ namespace Player
                     break;
                 case "click":
                     Click(arg);
+                    break;
+                case "type":
+                    Type(arg);
                     break;
                 case "tap":
                     Engine.Touch();
@@ -81,6 +85,21 @@ namespace Player
                     output("unknown command: " + line);
                     break;
             }
+        }
+
+        // Types text into an active input field, as the player's keyboard would.
+        private void Type(string arg)
+        {
+            string[] parts = arg.Split(' ', 2);
+            GameObject target = Engine.FindActive(parts[0]);
+            InputField field = target != null ? target.GetComponents<InputField>().FirstOrDefault() : null;
+            if (field == null)
+            {
+                output("type: no active input field " + parts[0]);
+                return;
+            }
+            field.text = parts.Length > 1 ? parts[1] : "";
+            output("type: " + parts[0] + " \"" + field.text + "\"");
         }
 
         private void Click(string path)

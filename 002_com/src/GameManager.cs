@@ -404,6 +404,29 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         Save();
     }
 
+    /// <summary>
+    /// The id of the player's ranking record of a difficulty (NCMBid1..4).
+    /// </summary>
+    public void SetGameDataNCMBid(int difficulty, string id)
+    {
+        switch (difficulty)
+        {
+            case 1:
+                GameData.NCMBid1 = id;
+                break;
+            case 2:
+                GameData.NCMBid2 = id;
+                break;
+            case 3:
+                GameData.NCMBid3 = id;
+                break;
+            case 4:
+                GameData.NCMBid4 = id;
+                break;
+        }
+        Save();
+    }
+
     public void SetGameDataIsReview()
     {
         GameData.isReview = 1;

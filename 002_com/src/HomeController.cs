@@ -380,13 +380,31 @@ public class HomeController : MonoBehaviour {
             // The index turns the 1-based difficulty into a 0-based slot: difficulty 2 reads
             // highScoreList[1].
             int highScore = GameManager.Instance.GameData.highScoreList[GameManager.Instance.GameData.lastDifficultyList[GameManager.Instance.GameData.lastStage - 1] - 1];
+            GetRankingData();
         }
     }
 
     /// <summary>
     /// ランキングデータを取得
+    /// Sends the high score of the difficulty under the player's record (its id is kept), then
+    /// fetches the player's rank and the top 20, each handing on to OnGetRankingData.
     /// </summary>
     private void GetRankingData() {
+        rankingDataNum = 0;
+        int diffNum = GameManager.Instance.GameData.lastDifficultyList[GameManager.Instance.GameData.lastStage - 1];
+        int highScore = GameManager.Instance.GameData.highScoreList[diffNum - 1];
+        RankingClient.SaveScore(rankClassName, currentNCMBid, GameManager.Instance.GameData.nickName, highScore, (string id) => {
+            currentNCMBid = id;
+            GameManager.Instance.SetGameDataNCMBid(diffNum, id);
+            RankingClient.GetRank(rankClassName, id, (int rank) => {
+                currentRank = rank;
+                OnGetRankingData();
+                RankingClient.GetTop(rankClassName, 20, (List<RankingData> list) => {
+                    top20Data = list;
+                    OnGetRankingData();
+                }, OpenWindowError);
+            }, OpenWindowError);
+        }, OpenWindowError);
     }
 
     /// <summary>
@@ -486,6 +504,7 @@ public class HomeController : MonoBehaviour {
         uiWindowController.ShowLoading();
 
         string tmpName = uiWindowController.currentNickName;
+        SendScore(tmpName);
     }
 
     private void OpenWindowError() {

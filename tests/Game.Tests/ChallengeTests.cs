@@ -32,8 +32,10 @@ namespace Game.Tests
                 Assert.Contains("HighScore image=none", screen);
                 Assert.Contains("HighScoreNum100t image=Num5", screen);
                 Assert.True(run.TimeOf("sound: " + SoundData.SE_UI_RESULT_HIGHSCORE.sName) > 0);
-                run.Do("click ButtonHome", "wait 1");
+                run.Do("click ButtonHome", "wait 2");
                 Assert.Equal("MapScene", Engine.ActiveScene);
+                Assert.Contains("HighScoreNum100t image=Num5", run.Screen());
+                Assert.Contains("HighScoreNum10t image=Num1", run.Screen());
                 run.NoErrors();
             }
         }
