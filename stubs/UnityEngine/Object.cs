@@ -399,11 +399,6 @@ namespace UnityEngine
             return t;
         }
 
-        internal Transform FindExisting(string n)
-        {
-            return children.FirstOrDefault(c => c.gameObject.name == n && !c.destroyed);
-        }
-
         public void SetParent(Transform p)
         {
             bool was = gameObject.activeInHierarchy;

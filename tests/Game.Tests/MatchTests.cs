@@ -185,6 +185,8 @@ namespace Game.Tests
             // Stage 10, Ex: ATK 90 breaks bat 1 (HP 100) on the second miss.
             using (GameRun run = Batter.Play(stage: 10, difficulty: 4))
             {
+                // On Android the ad bridge logs each interstitial it is asked for.
+                Engine.Platform = RuntimePlatform.Android;
                 int start = ResultScoreController.count;
                 for (int i = 1; i <= 3; i++)
                 {
@@ -195,6 +197,7 @@ namespace Game.Tests
                     GameRun.Manager.LoadSceneGame();
                     run.Do("wait 0.1", "click ButtonRight", "wait 1.6");
                 }
+                Assert.Single(run.Log, l => l.EndsWith("UnityBridge.showInterstitialAdWithTimeInterval()"));
                 run.NoErrors();
             }
         }
