@@ -13,10 +13,12 @@ namespace Player
     {
         private readonly Action<string> output;
 
-        public Host(string dataPath, Action<string> output)
+        // The platform is the device's from the launch on (Application.platform).
+        public Host(string dataPath, Action<string> output, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
         {
             this.output = output;
             Engine.Reset();
+            Engine.Platform = platform;
             Engine.DataPath = Path.GetFullPath(dataPath);
             Engine.Output = output;
             Scenes.Register();

@@ -26,6 +26,12 @@ namespace Player
             canvas.AddComponent<Canvas>();
             Transform ui = canvas.transform;
             GameObject uiMap = ui.Find("UiMap").gameObject;
+            // A stage's selection light is off until the stage is selected, as the stage's prefab holds it.
+            Transform stages = uiMap.transform.Find("MapScroll").Find("Content");
+            for (int i = 1; i <= 11; i++)
+            {
+                stages.Find(i <= 10 ? "stage" + i : "stageChallenge").Find("selectedLight").gameObject.SetActive(false);
+            }
             GameObject uiHud = ui.Find("UiHud").gameObject;
             uiHud.transform.Find("runAnimation").Find("ufo").GetComponent<RunAnimationUfoController>();
             GameObject uiWeapon = ui.Find("UiWeapon").gameObject;

@@ -3,7 +3,7 @@ using System.IO;
 
 namespace Player
 {
-    // dotnet run --project Player -- [script.txt] [--data <folder>] [--ranking <file>]
+    // dotnet run --project Player -- [script.txt] [--data <folder>] [--ranking <file>] [--platform android]
     public static class Program
     {
         public static int Main(string[] args)
@@ -11,6 +11,7 @@ namespace Player
             string script = null;
             string data = Path.Combine(Directory.GetCurrentDirectory(), "data");
             string ranking = Path.Combine(Directory.GetCurrentDirectory(), "ranking.json");
+            UnityEngine.RuntimePlatform platform = UnityEngine.RuntimePlatform.LinuxPlayer;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--data" && i + 1 < args.Length)
@@ -21,13 +22,17 @@ namespace Player
                 {
                     ranking = args[++i];
                 }
+                else if (args[i] == "--platform" && i + 1 < args.Length)
+                {
+                    platform = args[++i] == "android" ? UnityEngine.RuntimePlatform.Android : UnityEngine.RuntimePlatform.LinuxPlayer;
+                }
                 else
                 {
                     script = args[i];
                 }
             }
             using RankingServer.Server server = StartRankingServer(Path.GetFullPath(ranking));
-            Host host = new Host(data, Console.WriteLine);
+            Host host = new Host(data, Console.WriteLine, platform);
             using (TextReader input = script != null ? File.OpenText(script) : Console.In)
             {
                 host.Run(input);

@@ -1,7 +1,7 @@
 // Stand-ins for Unity's PlayerPrefs (a file in the host's data folder), Resources (text assets from
 // Assets/Resources, prefab templates), the scene manager, Addressables label loads (blank clips
 // named by the game's asset list, Assets/AddressableAssets.json) and the Android bridge (a device:
-// it answers the calls the game makes and logs the rest).
+// it answers the calls the game makes and logs the rest; the ad SDK's calls go on to stubs/AdSdk).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -129,6 +129,10 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args)
         {
             Engine.Log("android: " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
+            if (className == AdSdk.UnityBridge.ClassName)
+            {
+                AdSdk.UnityBridge.Call(methodName);
+            }
         }
 
         public ReturnType Call<ReturnType>(string methodName, params object[] args)

@@ -13,9 +13,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // One run of the Player in this process, on its own data folder. Restart() is a new launch:
-    // the process-wide state a real restart would drop (the save store's cache, the shop's init flag)
-    // is dropped too.
+    // One run of the Player in this process, on its own data folder. Restart() is a new launch, on
+    // the platform given (as the Player's --platform option): the process-wide state a real restart
+    // would drop (the save store's cache, the shop's init flag) is dropped too.
     public sealed class GameRun : IDisposable
     {
         public readonly string Data;
@@ -28,7 +28,7 @@ namespace Game.Tests
             Restart();
         }
 
-        public void Restart()
+        public void Restart(RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
         {
             foreach (string field in new[] { "isLoaded", "saveModel" })
             {
@@ -39,7 +39,7 @@ namespace Game.Tests
             TapDB.Calls.Clear();
             Log.Clear();
             Engine.Verbose = true;
-            Host = new Host(Data, Log.Add);
+            Host = new Host(Data, Log.Add, platform);
         }
 
         public void Do(params string[] commands)

@@ -40,6 +40,7 @@ namespace Game.Tests
                 }
                 Assert.True(Active("stage1/selectedArrow"));
                 Assert.True(Active("stage2/iconLock"));
+                Assert.True(Active("stage1/selectedLight") && !Active("stage2/selectedLight"));
                 Assert.True(Active("StageTitle/title1"));
                 Assert.True(Active("FrameTopEasy"));
                 Assert.True(Active("ButtonNormalDisable") && Active("ButtonHardDisable") && Active("ButtonExDisable"));

@@ -22,8 +22,7 @@ namespace Game.Tests
             using (GameRun run = new GameRun())
             {
                 GameRun.Manager.FirstPlay = 1;
-                run.Restart();
-                Engine.Platform = RuntimePlatform.Android;
+                run.Restart(RuntimePlatform.Android);
                 run.Wait(5f);
 
                 Assert.Equal("MapScene", Engine.ActiveScene);
@@ -135,7 +134,7 @@ namespace Game.Tests
                 Assert.Contains(run.Log, l => l.EndsWith("android: com.norriria.gameworks_adsdk.gwadsdkunitybridge.UnityBridge.initialize()"));
                 Assert.Contains(run.Log, l => l.EndsWith("android: com.norriria.gameworks_adsdk.gwadsdkunitybridge.UnityBridge.showVideoAd()"));
                 Assert.False(paid);
-                GWADSDK.Instance.onADCloseCallback("");
+                run.Wait(0.1f);
                 Assert.True(paid);
                 run.NoErrors();
             }
