@@ -446,11 +446,6 @@ public class StageDetailController : MonoBehaviour
         fukidashiController.HideFukidashi();
     }
 
-    /// <summary>
-    /// Unlike PlayButtonSet, this adds listeners without clearing them first. Calling it twice
-    /// while stamina is enough stacks OnClickPlayBall. Calling it twice while stamina is short
-    /// stacks OnClickAd.
-    /// </summary>
     public void ReSetStamina(int currentStamina)
     {
         CustomDebug.log("[StageDetail] ReSetStamina");
@@ -463,6 +458,7 @@ public class StageDetailController : MonoBehaviour
             buttonPlayBallController.Show();
             buttonPlayBallDisController.Hide();
             //プレイボタンイベント
+            ButtonPlayBall.onClick.RemoveAllListeners();
             ButtonPlayBall.onClick.AddListener(OnClickPlayBall);
 
             fukidashiController.HideFukidashi();
@@ -476,6 +472,7 @@ public class StageDetailController : MonoBehaviour
             ButtonPlayBall.onClick.RemoveListener(OnClickPlayBall);
 
             fukidashiController.ShowFukidashi(true);
+            fukidashiController.myEvent.RemoveAllListeners();
             fukidashiController.myEvent.AddListener(OnClickAd);
         }
     }

@@ -68,7 +68,7 @@ public class WindowMissionController : MonoBehaviour
     }
 
     /// <summary>
-    /// Up to three digits (the missions go up to 176 stars), leading zeros hidden.
+    /// Up to three digits (the missions go up to 168 stars), leading zeros hidden.
     /// </summary>
     void SetStarAllNum(int num)
     {

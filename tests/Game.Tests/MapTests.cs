@@ -130,7 +130,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WithTooLittleStaminaPlayIsDisabledAndTheVideoGivesTwo()
+        public void WithTooLittleStaminaPlayIsDisabledAndTheVideoGivesTwoThatPlayOnce()
         {
             using (GameRun run = OpenMap(d => d.stamina = 0))
             {
@@ -140,6 +140,9 @@ namespace Game.Tests
                 Assert.Equal(2, GameRun.Manager.GameData.stamina);
                 Assert.True(Active("ButtonPlayBall"));
                 Assert.False(Active("FukidashiAd"));
+                run.Do("click ButtonPlayBall");
+                Assert.Single(run.Log, l => l.EndsWith("sound: " + SoundData.SE_UI_COMMON_BUTTON_DECIDE.sName));
+                Assert.Equal(1, GameRun.Manager.GameData.stamina);
                 run.NoErrors();
             }
         }

@@ -65,6 +65,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLastMissionIsReachedWithEveryStarThatCanBeWon()
+        {
+            using (GameRun run = OpenMap())
+            {
+                // Four missions a difficulty on the ten stages, two in the challenge.
+                for (int stage = 1; stage <= 11; stage++)
+                {
+                    for (int difficulty = 1; difficulty <= 4; difficulty++)
+                    {
+                        GameRun.Manager.SetGameDataStar(stage, difficulty, stage < 11 ? new List<int> { 1, 1, 1, 1 } : new List<int> { 1, 1, 0, 0 });
+                    }
+                }
+                Assert.Equal((int)Status.SEE, GameRun.Manager.GameData.missionList.Last());
+            }
+        }
+
+        [Fact]
         public void TheRateWindowFollowsAStageOpenWhenTwoBatsAreOwned()
         {
             using (GameRun run = OpenMap(d => { d.lastStage = 3; d.stageList[0] = d.stageList[1] = d.stageList[2] = 1; d.batList[1] = 1; }))
