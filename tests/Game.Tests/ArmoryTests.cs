@@ -104,7 +104,7 @@ namespace Game.Tests
                     Assert.False(Active("ButtonBuy") || Active("ButtonBuyDisable"));
                 }
                 run.Do("click WeaponDetail/ButtonShop", "wait 1");
-                Assert.Equal(50000, GameRun.Manager.GameData.coin);
+                Assert.True(Active("Shop/legendbat") && Active("Shop/thunderbat"));
                 run.NoErrors();
             }
         }

@@ -158,7 +158,6 @@ namespace Game.Tests
                 run.Do("click ButtonBattle", "wait 1");
                 Assert.True(Active("UiMap") && Active("ButtonBattleOn"));
                 Assert.False(Active("UiWeapon"));
-                run.Do("click ButtonShop", "wait 1");
                 run.NoErrors();
             }
         }

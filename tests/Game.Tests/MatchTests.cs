@@ -75,7 +75,7 @@ namespace Game.Tests
     public class MatchTests
     {
         [Fact]
-        public void PerfectHitsBringTheUfoDownAndWinTheStage()
+        public void PerfectHitsWinTheStageAndTheResultSavesStarsAndCoinsTriplesThemByVideoAndGoesHome()
         {
             using (GameRun run = Batter.Play())
             {
@@ -99,6 +99,33 @@ namespace Game.Tests
                 Assert.Contains("Win image=none", screen);
                 Assert.DoesNotContain("ufo1(Clone)", screen);
                 Assert.Contains("ResultMissionNormal", screen);
+
+                run.Wait(1.7f);
+                GameData data = Batter.Data;
+                Assert.Equal(new[] { 1, 1, 1, 1 }, data.starList[0][0]);
+                Assert.Equal(4, data.starAllNum);
+                Assert.Equal(1, data.stageList[0]);
+                Assert.Equal(40, data.coin);
+                Assert.Equal(0, data.lastPlayMode);
+
+                run.Do("click ButtonNext", "wait 3");
+                screen = run.Screen();
+                Assert.Contains("timing6 image=S", screen);
+                Assert.Contains("timing20 image=X2", screen);
+                Assert.Contains("CoinNum10 image=Num4", screen);
+
+                run.Do("click FukidashiAd", "wait 1");
+                Assert.Equal(120, Batter.Data.coin);
+                screen = run.Screen();
+                Assert.Contains("CoinNum100 image=Num1", screen);
+                Assert.Contains("CoinNum10 image=Num2", screen);
+                Assert.DoesNotContain("FukidashiAd", screen);
+
+                run.Do("click ButtonHome", "wait 1");
+                Assert.Equal("MapScene", Engine.ActiveScene);
+                run.Restart();
+                Assert.Equal(120, Batter.Data.coin);
+                Assert.Equal(4, Batter.Data.starAllNum);
                 run.NoErrors();
             }
         }
@@ -123,42 +150,6 @@ namespace Game.Tests
                 Assert.Equal(0, Batter.Data.starAllNum);
                 Assert.Equal(0, Batter.Data.stageList[0]);
                 Assert.Equal(0, Batter.Data.lastPlayMode);
-                run.NoErrors();
-            }
-        }
-
-        [Fact]
-        public void TheResultSavesStarsAndCoinsTriplesThemByVideoAndGoesHome()
-        {
-            using (GameRun run = Batter.Play())
-            {
-                Batter.Swings(run, 0, 8);
-                run.Wait(5);
-                GameData data = Batter.Data;
-                Assert.Equal(new[] { 1, 1, 1, 1 }, data.starList[0][0]);
-                Assert.Equal(4, data.starAllNum);
-                Assert.Equal(1, data.stageList[0]);
-                Assert.Equal(40, data.coin);
-                Assert.Equal(0, data.lastPlayMode);
-
-                run.Do("click ButtonNext", "wait 3");
-                string screen = run.Screen();
-                Assert.Contains("timing6 image=S", screen);
-                Assert.Contains("timing20 image=X2", screen);
-                Assert.Contains("CoinNum10 image=Num4", screen);
-
-                run.Do("click FukidashiAd", "wait 1");
-                Assert.Equal(120, Batter.Data.coin);
-                screen = run.Screen();
-                Assert.Contains("CoinNum100 image=Num1", screen);
-                Assert.Contains("CoinNum10 image=Num2", screen);
-                Assert.DoesNotContain("FukidashiAd", screen);
-
-                run.Do("click ButtonHome", "wait 1");
-                Assert.Equal("MapScene", Engine.ActiveScene);
-                run.Restart();
-                Assert.Equal(120, Batter.Data.coin);
-                Assert.Equal(4, Batter.Data.starAllNum);
                 run.NoErrors();
             }
         }

@@ -1,4 +1,7 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using BestHTTP;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,17 +10,31 @@ namespace Game.Tests
 {
     public class RankingTests
     {
-        private const string Url = "http://127.0.0.1:18611/";
+        // The host of the game's setting ranking_server.json.
+        private const string GameHost = "127.0.0.1";
 
-        // A returning player on the challenge stage with a high score on difficulty 1.
-        private static GameRun OpenChallenge(int highScore)
+        // An address on a free port of this machine, for the tests' own ranking server.
+        private static string FreeAddress()
         {
-            return MapTests.OpenMap(d =>
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return "http://127.0.0.1:" + port + "/";
+        }
+
+        // A returning player on the challenge stage with a high score on difficulty 1, whose
+        // ranking host is pointed at the server's address.
+        private static GameRun OpenChallenge(int highScore, string server)
+        {
+            GameRun run = MapTests.OpenMap(d =>
             {
                 d.lastStage = 11;
                 d.stageList[10] = 0;
                 d.highScoreList[0] = highScore;
             });
+            HTTPManager.Hosts[GameHost] = server;
+            return run;
         }
 
         private static string Text(string path)
@@ -36,8 +53,9 @@ namespace Game.Tests
         public void TheFirstRankingAsksANameThenShowsTheRankAndScoreAndARenameKeepsTheRecord()
         {
             string store = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".json");
-            using (new RankingServer.Server(Url, store))
-            using (GameRun run = OpenChallenge(12345))
+            string url = FreeAddress();
+            using (new RankingServer.Server(url, store))
+            using (GameRun run = OpenChallenge(12345, url))
             {
                 AskRanking(run, "Taro");
                 Assert.True(MapTests.Active("WindowRanking"));
@@ -62,12 +80,13 @@ namespace Game.Tests
         public void ASecondPlayersScoreShowsInTheFirstPlayersList()
         {
             string store = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".json");
-            using (new RankingServer.Server(Url, store))
+            string url = FreeAddress();
+            using (new RankingServer.Server(url, store))
             {
-                GameRun first = OpenChallenge(12345);
+                GameRun first = OpenChallenge(12345, url);
                 AskRanking(first, "Taro");
                 first.Do("click WindowRanking/ButtonClose", "wait 1");
-                using (GameRun second = OpenChallenge(20000))
+                using (GameRun second = OpenChallenge(20000, url))
                 {
                     AskRanking(second, "Hanako");
                     Assert.Contains("RankNum10000 image=Num1", second.Screen());
@@ -76,6 +95,7 @@ namespace Game.Tests
                 {
                     first.Restart();
                     first.Wait(5);
+                    HTTPManager.Hosts[GameHost] = url;
                     first.Do("click ButtonRanking", "wait 2");
                     Assert.Equal("Hanako", Text("Rank1Unit/NickName"));
                     Assert.Equal("Taro", Text("Rank2Unit/NickName"));
@@ -89,7 +109,8 @@ namespace Game.Tests
         [Fact]
         public void AFailedFetchOpensTheErrorWindow()
         {
-            using (GameRun run = OpenChallenge(12345))
+            // Nothing serves the address.
+            using (GameRun run = OpenChallenge(12345, FreeAddress()))
             {
                 AskRanking(run, "Taro");
                 Assert.True(MapTests.Active("WindowError"));

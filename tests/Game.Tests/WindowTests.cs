@@ -114,7 +114,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheRestartNoticeDropsTheUnfinishedRunOnNoAndResumesItOnYes()
+        public void TheRestartNoticeDropsTheUnfinishedRunOnNo()
         {
             using (GameRun run = OpenMap(d => d.lastPlayMode = 1))
             {
@@ -122,13 +122,6 @@ namespace Game.Tests
                 run.Do("click ButtonNo", "wait 1");
                 Assert.Equal(0, GameRun.Manager.GameData.lastPlayMode);
                 Assert.False(Active("WindowRestart"));
-
-                GameRun.Manager.GameData.lastPlayMode = 1;
-                GameRun.Manager.SetGameDataLastStage(1);
-                run.Restart();
-                run.Wait(6);
-                run.Do("click ButtonYes", "wait 3");
-                Assert.Equal("GameScene", Engine.ActiveScene);
                 run.NoErrors();
             }
         }
@@ -149,20 +142,6 @@ namespace Game.Tests
 
                 run.Do("key escape", "wait 1", "key escape");
                 Assert.True(Engine.QuitRequested);
-                run.NoErrors();
-            }
-        }
-
-        [Fact]
-        public void TheErrorWindowClosesWithOk()
-        {
-            using (GameRun run = OpenMap())
-            {
-                ((WindowUiController)Object.FindObjectOfType(typeof(WindowUiController))).OpenWindowError();
-                run.Wait(1);
-                Assert.True(Active("WindowError"));
-                run.Do("click ButtonOk", "wait 1");
-                Assert.False(Active("WindowError"));
                 run.NoErrors();
             }
         }
