@@ -16,11 +16,6 @@ public class GameAdManager : SingletonMono<GameAdManager>
 
     private GameworksAdTemplate template;
 
-    void Awake()
-    {
-        DontDestroyOnLoad(gameObject);
-    }
-
     private GameworksAdTemplate Template
     {
         get

@@ -134,7 +134,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
     /// Missions not yet claimed follow the star count: SEE once starAllNum reaches the mission's
     /// starNum, else KEEP. Called on load and wherever stars change.
     /// </summary>
-    public void UpdateMissionList()
+    private void UpdateMissionList()
     {
         List<MissionMasterData> missions = GetMissionMasterDatas();
         for (int i = 0; i < missions.Count; i++)

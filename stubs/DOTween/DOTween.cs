@@ -15,7 +15,6 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
         Linear,
         InOutSine,
         OutQuad,
@@ -287,7 +286,7 @@ namespace DG.Tweening
             return t;
         }
 
-        // No time scale is used, so independent update runs as the rest.
+        // An independent tween runs on unscaled time, whatever Time.timeScale is.
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
         {
             t.independentUpdate = isIndependentUpdate;

@@ -35,7 +35,6 @@ namespace UnityEngine
         internal static Dictionary<string, Controller> clips;
 
         public float speed = 1;
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         private string state;
         private Clip clip;
         private float time;
@@ -102,9 +101,9 @@ namespace UnityEngine
             finished = false;
         }
 
+        // No clip of the table reads a parameter, so a set one changes nothing.
         public void SetBool(string name, bool value)
         {
-            bools[name] = value;
         }
 
         internal void ResetState()

@@ -157,11 +157,6 @@ namespace UnityEngine
             get { return this; }
         }
 
-        public bool activeSelf
-        {
-            get { return activeSelfFlag; }
-        }
-
         public bool activeInHierarchy
         {
             get

@@ -163,7 +163,7 @@ namespace UnityEngine
             {
                 return (T)(object)new AndroidJavaObject("java.io.File", Engine.DataPath);
             }
-            if (member == "getCanonicalPath" || member == "getAbsolutePath")
+            if (member == "getCanonicalPath")
             {
                 return (T)(object)value;
             }

@@ -18,7 +18,7 @@ namespace com.norriria.gameworks
 
         private static readonly Dictionary<string, string> currencyTags = new Dictionary<string, string>
         {
-            { "CNY", "¥" }, { "JPY", "¥" }, { "USD", "$" }, { "EUR", "€" }, { "GBP", "£" },
+            { "CNY", "¥" },
         };
 
         /// <summary>
@@ -27,11 +27,6 @@ namespace com.norriria.gameworks
         public Dictionary<string, GameStoreProduct> ProductDictionary = new Dictionary<string, GameStoreProduct>();
 
         private IPaymentMgr payment;
-
-        void Awake()
-        {
-            DontDestroyOnLoad(gameObject);
-        }
 
         private IPaymentMgr Payment
         {
