@@ -449,32 +449,7 @@ public class StageDetailController : MonoBehaviour
     public void ReSetStamina(int currentStamina)
     {
         CustomDebug.log("[StageDetail] ReSetStamina");
-        buttonPlayBallController.SetStaminaCost(currentStageCost);
-        buttonPlayBallDisController.SetStaminaCost(currentStageCost);
-
-        if (currentStamina >= currentStageCost)
-        {
-            isStaminaEnough = true;
-            buttonPlayBallController.Show();
-            buttonPlayBallDisController.Hide();
-            //プレイボタンイベント
-            ButtonPlayBall.onClick.RemoveAllListeners();
-            ButtonPlayBall.onClick.AddListener(OnClickPlayBall);
-
-            fukidashiController.HideFukidashi();
-            fukidashiController.myEvent.RemoveListener(OnClickAd);
-        }
-        else
-        {
-            isStaminaEnough = false;
-            buttonPlayBallController.Hide();
-            buttonPlayBallDisController.Show();
-            ButtonPlayBall.onClick.RemoveListener(OnClickPlayBall);
-
-            fukidashiController.ShowFukidashi(true);
-            fukidashiController.myEvent.RemoveAllListeners();
-            fukidashiController.myEvent.AddListener(OnClickAd);
-        }
+        PlayButtonSet(currentStamina);
     }
 
     public void SetIsAnimating(bool isA)
