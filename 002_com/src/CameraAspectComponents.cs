@@ -26,8 +26,7 @@ public class CameraAspectComponents : MonoBehaviour
 			// example the height is 0.82 and y is 0.09.
 			cam.rect = new Rect(0f,(float)Math.Round((1 - scalewidth)/2,2),1f,(float)Math.Round(scalewidth,2)); 
 		}
-		// The camera rect is set once and the component then removes itself.
-		Destroy (this);
+		// The camera rect is set once; the component stays so OnPreCull clears the bars each frame.
 	}
 
 	void OnPreCull()

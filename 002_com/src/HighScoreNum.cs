@@ -105,7 +105,7 @@ public class HighScoreNum : MonoBehaviour {
 
 	private int Digit (int num) {
 		if (num != 0) {
-			return (int)Mathf.Log10(num) + 1;
+			return (int)System.Math.Log10(num) + 1;
 		}
 
 		return 1;

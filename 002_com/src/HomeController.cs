@@ -216,7 +216,7 @@ public class HomeController : MonoBehaviour {
 
         //レビューリクエストウインドウ表示
         //ステージ2をクリアしていて、Batを2つ以上持っていれば表示
-        if ((GameManager.Instance.GameData.isReview == 0) && (GameManager.Instance.GameData.stageList[(3)] != 9)) {
+        if ((GameManager.Instance.GameData.isReview == 0) && (GameManager.Instance.GameData.stageList[(2)] != 9)) {
             int batNum = 0;
             // Counts owned bats, meaning entries above level 0; for batList {3, 0, 1} the count is
             // 2, which is enough.

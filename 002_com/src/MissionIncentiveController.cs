@@ -62,6 +62,7 @@ public class MissionIncentiveController : MonoBehaviour
         else if (type == "stamina")
         {
             CoinIcon.gameObject.SetActive(false);
+            CoinNumX.gameObject.SetActive(false);
             CoinNum1.gameObject.SetActive(false);
             CoinNum10.gameObject.SetActive(false);
             CoinNum100.gameObject.SetActive(false);

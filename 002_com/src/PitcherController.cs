@@ -147,7 +147,9 @@ public class PitcherController : MonoBehaviour
 
     public void ReStart()
     {
-        // Hiding the sparkles lets a later Win show them again in sequence.
+        // Stopping a pending ShowKira and hiding the sparkles lets a later Win show them again in
+        // sequence.
+        StopAllCoroutines();
         kira1.SetActive(false);
         kira2.SetActive(false);
         kira3.SetActive(false);

@@ -184,7 +184,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         }
 
         // When nothing is playing the clip starts at once; otherwise a different clip is queued
-        // and the current one fades out first, while asking for the same clip does nothing.
+        // and the current one fades out first. Asking for the same clip does nothing, unless it
+        // is fading out: then it is queued to start again.
         if (!_bgmSource.isPlaying)
         {
             _nextBgmSd = null;
@@ -195,7 +196,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         else
         {
             //再生中なら
-            if (_bgmSource.clip.name != soundData.sName)
+            if (_bgmSource.clip.name != soundData.sName || _isFadeOut)
             {
                 _nextBgmSd = soundData;
                 FadeOutBGM(fadeSpeedRate);

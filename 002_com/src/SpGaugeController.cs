@@ -26,7 +26,8 @@ public class SpGaugeController : MonoBehaviour
 
     public void SetSp(float spNum, bool isPlus)
     {
-        // Overlapping calls run separate coroutines side by side, each writing fillAmount.
+        // A new call stops the one still running, so an older target never overwrites the bar.
+        StopAllCoroutines();
         StartCoroutine(SpGaugePlus(spNum, isPlus));
     }
 

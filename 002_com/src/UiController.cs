@@ -682,14 +682,14 @@ public class UiController : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears every listener on the revenge mission screen. This hides the normal mission screen,
-    /// not the revenge one, and then lets listeners show the score background.
+    /// Clears every listener on the revenge mission screen, hides it and then lets listeners show
+    /// the score background.
     /// </summary>
     void OpenRevengeScoreBg()
     {
       CustomDebug.log("[UiController] OpenRevengeScoreBg");
       resultMissionRevengeController.myEvent.RemoveAllListeners();
-      resultMissionController.gameObject.SetActive(false);
+      resultMissionRevengeController.gameObject.SetActive(false);
       EventShowRevengeModeScoreBG.Invoke();
     }
 

@@ -33,11 +33,10 @@ public class WeaponScrollController : MonoBehaviour
     private Tween currentTween;
     public int selectedBatNum;
     /// <summary>
-    /// Scroll targets indexed by weapon number minus one. They are not in ascending order (index 10
-    /// is 0.7272), so weapon 11 sits between weapons 8 and 9 on screen; keep this list in step with
-    /// the layout.
+    /// Scroll targets indexed by weapon number minus one, in ascending order as the weapons stand;
+    /// keep this list in step with the layout.
     /// </summary>
-    private List<float> posList = new List<float>(){0f, 0.0894f, 0.1811f, 0.2709f, 0.3631f, 0.4546f, 0.5457f, 0.6369f, 0.8179f, 0.9095f, 0.7272f, 1f};
+    private List<float> posList = new List<float>(){0f, 0.0894f, 0.1811f, 0.2709f, 0.3631f, 0.4546f, 0.5457f, 0.6369f, 0.7272f, 0.8179f, 0.9095f, 1f};
 
     private WeaponUnitController currentUnit;
 

@@ -60,10 +60,13 @@ public class WindowSettingController : MonoBehaviour
 
     public void SetSettingWindow()
     {
-        // Both events are cleared first because the panel can be set up repeatedly; without this a
-        // reopened panel would stack handlers and one press would fire the change several times.
+        // Both toggles' events are cleared first because the panel can be set up repeatedly;
+        // without this a reopened panel would stack handlers and one press would fire the change
+        // several times.
         ToggleBgm.EventOn.RemoveAllListeners();
         ToggleBgm.EventOff.RemoveAllListeners();
+        ToggleSe.EventOn.RemoveAllListeners();
+        ToggleSe.EventOff.RemoveAllListeners();
 
         if (SingletonMonoBehaviour<GameManager>.Instance.GameData.bgm == 1)
         {

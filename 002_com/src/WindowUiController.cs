@@ -753,6 +753,8 @@ public class WindowUiController : MonoBehaviour
         // counts as the second press.
         var BlackAlphaCanvasGroup = BlackAlpha.gameObject.GetComponent<CanvasGroup>();
 
+        // A close still tweening is killed, so its end does not hide the reopened window.
+        BlackAlphaCanvasGroup.DOKill();
         BlackAlphaCanvasGroup.alpha = 0.0F;
         BlackAlphaCanvasGroup.DOFade(1.0F, 0.5F);
 
@@ -770,10 +772,12 @@ public class WindowUiController : MonoBehaviour
         WindowQuit.Show();
 
         var _et_CanvasGroup = WindowQuit.GetComponent<CanvasGroup>();
+        _et_CanvasGroup.DOKill();
         _et_CanvasGroup.alpha = 0.0F;
         _et_CanvasGroup.DOFade(1.0F, 0.3F);
 
         var _et_Transform = WindowQuit.GetComponent<RectTransform>();
+        _et_Transform.DOKill();
         _et_Transform.localScale = new Vector3(0.5F, 0.5F, 1.0F);
         _et_Transform.DOScale(Vector3.one, 0.5F).SetEase(Ease.OutBack);
 
@@ -787,7 +791,7 @@ public class WindowUiController : MonoBehaviour
     void CloseWindowQuit()
     {
         // isQuitShow is cleared at the start of closing, so a back key press during the close
-        // tween opens the quit window again.
+        // tween opens the quit window again, which kills these tweens.
         CustomDebug.log("[WindowUiController] CloseWindowQuit");
 
 

@@ -167,6 +167,13 @@ namespace DG.Tweening
             tweens.RemoveAll(t => !t.active);
         }
 
+        internal static int Kill(UnityEngine.Object target)
+        {
+            List<Tween> killed = tweens.Where(t => t.active && ReferenceEquals(t.target, target)).ToList();
+            killed.ForEach(t => t.active = false);
+            return killed.Count;
+        }
+
         public static void KillAll()
         {
             tweens.ForEach(t => t.active = false);
@@ -206,6 +213,11 @@ namespace DG.Tweening
                 default(Vector3), duration, Lerp);
             t.endFrom = end;
             return DOTween.Add(t);
+        }
+
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target);
         }
 
         internal static Vector3 Lerp(Vector3 a, Vector3 b, float t)

@@ -453,6 +453,11 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, (IEnumerator)Engine.CallByName(this, methodName));
         }
 
+        public void StopAllCoroutines()
+        {
+            Engine.StopCoroutines(this);
+        }
+
         public void Invoke(string methodName, float time)
         {
             Engine.Schedule(this, methodName, time);

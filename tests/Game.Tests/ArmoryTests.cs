@@ -53,6 +53,10 @@ namespace Game.Tests
                 Assert.Equal(3, GameRun.Manager.GameData.lastBat);
                 Assert.Equal("Num3", Sprite("ButtonBuy/CoinNum100"));
 
+                // The scroll stops at each bat's own place.
+                run.Do("click Bat11", "wait 1");
+                Assert.Equal(0.9095, Engine.FindActive("WeaponScroll").GetComponent<ScrollRect>().horizontalNormalizedPosition, 4);
+
                 run.Do("click Bat4", "wait 1");
                 Assert.False(Active("ButtonBuy"));
                 Assert.Equal("Num1 Num5", Sprite("ButtonBuyDisable/CoinNum1000") + " " + Sprite("ButtonBuyDisable/CoinNum100"));

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -47,6 +48,12 @@ namespace Game.Tests
                 Assert.False(Active("Mission1/star"));
                 Assert.True(Active("Mission2/star"));
                 Assert.Contains("StaminaCost image=Num1", run.Screen());
+
+                // The map's music asked for again while it fades out starts again once faded.
+                SoundManager.Instance.FadeOutBGM(2f);
+                SoundManager.Instance.PlayBGM(SoundData.BGM_MAP, 2f);
+                run.Wait(1);
+                Assert.Equal(2, run.Log.Count(l => l.Contains("sound: music That's How We Do")));
                 run.NoErrors();
             }
         }

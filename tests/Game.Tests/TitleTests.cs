@@ -19,6 +19,7 @@ namespace Game.Tests
                 Assert.Contains("runAnimation", screen);
                 Assert.Contains("Loading anim=loop", screen);
                 Assert.Equal("TitleScene", Engine.ActiveScene);
+                Assert.Single(Camera.main.GetComponents<CameraAspectComponents>());
 
                 run.Wait(7f);
                 Assert.Equal("GameScene", Engine.ActiveScene);

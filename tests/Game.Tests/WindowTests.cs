@@ -34,6 +34,12 @@ namespace Game.Tests
                 Assert.Equal(new[] { 0, 0, 1, 1 }, new[] { data.bgm, data.se, data.language, data.isReview });
                 Assert.Contains(run.Log, l => l.Contains("That's How We Do (muted)"));
                 Assert.Contains("Mission1_missionTxt image=en", run.Screen());
+
+                // Opened a second time, the panel still runs one handler a press.
+                run.Do("click ButtonSetting", "wait 1", "click ButtonClose", "wait 1", "click ButtonSetting", "wait 1");
+                int before = run.Log.Count;
+                run.Do("click ToggleSe/ToggleOff");
+                Assert.Single(run.Log.Skip(before), l => l.Contains("UI_Beep_Double_Quick_stereo"));
                 run.NoErrors();
             }
         }
@@ -84,7 +90,7 @@ namespace Game.Tests
         [Fact]
         public void TheRateWindowFollowsAStageOpenWhenTwoBatsAreOwned()
         {
-            using (GameRun run = OpenMap(d => { d.lastStage = 3; d.stageList[0] = d.stageList[1] = d.stageList[2] = 1; d.batList[1] = 1; }))
+            using (GameRun run = OpenMap(d => { d.lastStage = 2; d.stageList[0] = d.stageList[1] = 1; d.batList[1] = 1; }))
             {
                 run.Wait(3);
                 Assert.True(Active("WindowRateGame"));
