@@ -337,7 +337,7 @@ namespace UnityEngine
             get { return parentInternal; }
         }
 
-        internal Transform root
+        public Transform root
         {
             get
             {

@@ -92,6 +92,9 @@ namespace Game.Tests
 
                 run.Do("click [WebBtn]https://games.example/batting-2");
                 Assert.Contains(run.Log, l => l.EndsWith("android: com.norriria.gameworks_payment_java.Elysium.OpenHpLink(https://games.example/batting-2)"));
+                Engine.Platform = RuntimePlatform.IPhonePlayer;
+                run.Do("click [WebBtn]market://details?id=com.example.puzzle");
+                Assert.Contains(run.Log, l => l.EndsWith("open url: market://details?id=com.example.puzzle"));
                 Assert.False(closed);
                 run.Wait(6f);
                 Assert.True(closed);
@@ -120,6 +123,11 @@ namespace Game.Tests
                 run.Wait(0.1f);
                 Assert.True(closed);
                 Assert.DoesNotContain("WebviewPanel", run.Screen());
+
+                string failure = null;
+                WelletecAdAdc.HTTPFetchTexture(null, "http://www.gamehub.example/images/game1.png", (o, t) => { }, e => failure = e);
+                run.Wait(0.1f);
+                Assert.Equal("Request Finished without success", failure);
             }
         }
 

@@ -1,4 +1,5 @@
 using System.IO;
+using com.norriria.gameworks;
 using UnityEngine;
 using Xunit;
 
@@ -63,6 +64,40 @@ namespace Game.Tests
                 File.WriteAllBytes(file, bytes);
                 run.Restart();
                 Assert.Equal(120, GameRun.Manager.GameData.coin);
+            }
+        }
+
+        [Fact]
+        public void TheStoreIsWrittenOnPauseAfterADeleteAndAgainAfterAFailedWrite()
+        {
+            using (GameRun run = new GameRun())
+            {
+                string file = Path.Combine(run.Data, "xplayerprefs.sav");
+                XPlayerPrefsSaveModel model = new XPlayerPrefsSaveModel();
+                model.LoadFromData(run.Data, "xplayerprefs.sav");
+                Assert.True(model.IsLoaded);
+
+                // Sent to the background, the focus lost before the pause.
+                XPlayerPrefs.SetInt("probe", 7);
+                Engine.BroadcastApplication("OnApplicationFocus", false);
+                Engine.BroadcastApplication("OnApplicationPause", true);
+                run.Restart();
+                Assert.Equal(7, XPlayerPrefs.GetInt("probe", 0));
+
+                XPlayerPrefs.Save();
+                XPlayerPrefs.DeleteKey("probe");
+                XPlayerPrefs.Save();
+                run.Restart();
+                Assert.False(XPlayerPrefs.HasKey("probe"));
+
+                // A write that fails is done again by the next save of the same data.
+                XPlayerPrefs.SetInt("probe", 9);
+                File.Delete(file);
+                Directory.CreateDirectory(file);
+                XPlayerPrefs.Save();
+                Directory.Delete(file);
+                XPlayerPrefs.Save();
+                Assert.True(File.Exists(file));
             }
         }
     }

@@ -23,11 +23,11 @@ namespace com.norriria.gameworks
         /// </summary>
         public static void PerformUsingReadLock(this ReaderWriterLockSlim readerWriterLockSlim, Action action)
         {
-            // The finally releases the lock even when action throws, and the generic forms return
-            // action's value after release.
+            // The lock is taken before the try, so the finally releases only a lock that is held,
+            // even when action throws; the generic forms return action's value after release.
+            readerWriterLockSlim.EnterReadLock();
             try
             {
-                readerWriterLockSlim.EnterReadLock();
                 action();
             }
             finally
@@ -38,9 +38,9 @@ namespace com.norriria.gameworks
 
         public static T PerformUsingReadLock<T>(this ReaderWriterLockSlim readerWriterLockSlim, Func<T> action)
         {
+            readerWriterLockSlim.EnterReadLock();
             try
             {
-                readerWriterLockSlim.EnterReadLock();
                 return action();
             }
             finally
@@ -57,11 +57,11 @@ namespace com.norriria.gameworks
         /// <param name="action"></param>
         public static void PerformUsingWriteLock(this ReaderWriterLockSlim readerWriterLockSlim, Action action)
         {
+            // Throws if this thread already holds a read lock on it; use the upgradeable form
+            // to read and then write.
+            readerWriterLockSlim.EnterWriteLock();
             try
             {
-                // Throws if this thread already holds a read lock on it; use the upgradeable form
-                // to read and then write.
-                readerWriterLockSlim.EnterWriteLock();
                 action();
             }
             finally
@@ -72,9 +72,9 @@ namespace com.norriria.gameworks
 
         public static T PerformUsingWriteLock<T>(this ReaderWriterLockSlim readerWriterLockSlim, Func<T> action)
         {
+            readerWriterLockSlim.EnterWriteLock();
             try
             {
-                readerWriterLockSlim.EnterWriteLock();
                 return action();
             }
             finally
@@ -90,11 +90,11 @@ namespace com.norriria.gameworks
         /// <param name="action"></param>
         public static void PerformUsingUpgradeableReadLock(this ReaderWriterLockSlim readerWriterLockSlim, Action action)
         {
+            // Only one thread at a time may hold this mode, and a write lock taken on the same
+            // lock inside action is an upgrade.
+            readerWriterLockSlim.EnterUpgradeableReadLock();
             try
             {
-                // Only one thread at a time may hold this mode, and a write lock taken on the same
-                // lock inside action is an upgrade.
-                readerWriterLockSlim.EnterUpgradeableReadLock();
                 action();
             }
             finally
@@ -105,9 +105,9 @@ namespace com.norriria.gameworks
 
         public static T PerformUsingUpgradeableReadLock<T>(this ReaderWriterLockSlim readerWriterLockSlim, Func<T> action)
         {
+            readerWriterLockSlim.EnterUpgradeableReadLock();
             try
             {
-                readerWriterLockSlim.EnterUpgradeableReadLock();
                 return action();
             }
             finally

@@ -154,6 +154,10 @@ namespace com.norriria.gameworks
                             tex.LoadImage(resp.Data);
                             onSuccess(parent, tex);
                         }
+                        else
+                        {
+                            onFail.Invoke("Request Finished without success");
+                        }
                         break;
 
                     // The request finished with an unexpected error. The request's Exception property may contain more info about the error.

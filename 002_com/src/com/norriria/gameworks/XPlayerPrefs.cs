@@ -19,8 +19,10 @@ namespace com.norriria.gameworks
             {
                 using (AndroidJavaObject androidJavaObject2 = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    AndroidJavaObject androidJavaObject3 = androidJavaObject2.Call<AndroidJavaObject>("getFilesDir");
-                    applicationPathRoot = androidJavaObject3.Call<string>("getCanonicalPath");
+                    using (AndroidJavaObject androidJavaObject3 = androidJavaObject2.Call<AndroidJavaObject>("getFilesDir"))
+                    {
+                        applicationPathRoot = androidJavaObject3.Call<string>("getCanonicalPath");
+                    }
                 }
             }
             return applicationPathRoot;
@@ -267,6 +269,12 @@ namespace com.norriria.gameworks
         void OnApplicationPause(bool state)
         {
             isPause = state;
+
+            // The focus can be lost before the pause comes, so a pause without focus saves too.
+            if (isPause == true && isFocus == false)
+            {
+                NormalSave();
+            }
         }
 
         void OnApplicationFocus(bool state)

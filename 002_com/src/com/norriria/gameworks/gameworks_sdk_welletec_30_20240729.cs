@@ -355,6 +355,7 @@ namespace com.norriria.gameworks
             {
                 vector3Pool.Remove(key);
             }
+            isChanged = true;
         }
 
         public void DeleteAll()
@@ -365,11 +366,13 @@ namespace com.norriria.gameworks
             floatPool.Clear();
             vector2Pool.Clear();
             vector3Pool.Clear();
+            isChanged = true;
         }
 
         /// <summary>
-        /// Does nothing unless something was set since the last save, and ignores calls while a
-        /// write is in progress. onComplete runs only when the data was written or was unchanged.
+        /// Does nothing unless something was set or removed since the last save, and ignores calls
+        /// while a write is in progress. onComplete runs only when the data was written or was
+        /// unchanged.
         /// </summary>
         public void Save(string path, string fileName, System.Action onComplete)
         {
@@ -377,8 +380,8 @@ namespace com.norriria.gameworks
             {
                 return;
             }
-            // Cleared before writing. The catch block sets it again, so a failed save is retried
-            // by the next call.
+            // Cleared before writing. The catch block sets it again and forgets the last CRC, so a
+            // failed save is retried by the next call.
             isChanged = false;
             savePath = path;
             saveName = fileName;
@@ -428,12 +431,14 @@ namespace com.norriria.gameworks
                     UnityEngine.PlayerPrefs.Save();
                     // OpenWrite does not truncate an existing file. SetLength(0) keeps a shorter
                     // save from leaving old trailing bytes after the new data.
-                    System.IO.Stream stream = System.IO.File.OpenWrite(text);
-                    stream.Seek(0L, System.IO.SeekOrigin.Begin);
-                    stream.SetLength(0L);
-                    stream.Write(chunkdata, 0, chunkdata.Length);
-                    stream.Flush();
-                    stream.Close();
+                    using (System.IO.Stream stream = System.IO.File.OpenWrite(text))
+                    {
+                        stream.Seek(0L, System.IO.SeekOrigin.Begin);
+                        stream.SetLength(0L);
+                        stream.Write(chunkdata, 0, chunkdata.Length);
+                        stream.Flush();
+                        stream.Close();
+                    }
                     inFSWrite = false;
                     onComplete();
                     return;
@@ -445,6 +450,7 @@ namespace com.norriria.gameworks
             {
                 UnityEngine.Debug.LogError(ex.Message);
                 isChanged = true;
+                lastCrc = -255;
                 inFSWrite = false;
             }
         }
@@ -589,6 +595,7 @@ namespace com.norriria.gameworks
                         }
                     }
                 }
+                isLoaded = true;
             }
             catch (System.Exception ex)
             {
@@ -644,6 +651,7 @@ public class GameworksNativeShare : SingletonMono<GameworksNativeShare>
         yield return new UnityEngine.WaitForEndOfFrame();
         UnityEngine.Texture2D screenShot = UnityEngine.ScreenCapture.CaptureScreenshotAsTexture();
         byte[] jpgStream = screenShot.EncodeToJPG();
+        UnityEngine.Object.Destroy(screenShot);
         // Each share overwrites the same file, so only the latest image is kept on disk.
         System.IO.File.WriteAllBytes(vpath + "/screencapture.jpg", jpgStream);
         yield return new UnityEngine.WaitForEndOfFrame();

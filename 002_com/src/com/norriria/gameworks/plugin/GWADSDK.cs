@@ -45,7 +45,6 @@ namespace com.norriria.gameworks.plugin
             {
                 s_instance = this;
                 DontDestroyOnLoad(gameObject);
-                m_bInitialized = true;
             }
         }
 
@@ -69,6 +68,7 @@ namespace com.norriria.gameworks.plugin
             AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
             AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
             ao.Call("initialize");
+            m_bInitialized = true;
         }
 
         public void EnableDebugOutput()

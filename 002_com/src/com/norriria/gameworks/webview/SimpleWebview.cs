@@ -10,7 +10,7 @@ namespace com.norriria.gameworks.webview
 {
     /// <summary>
     /// Panel that fills itself from a web feed, shows the items, then closes itself after a
-    /// countdown. Its own GameObject is destroyed on close, so each instance is used once.
+    /// countdown. Its root object is destroyed on close, so each instance is used once.
     /// </summary>
     public class SimpleWebview : MonoBehaviour
     {
@@ -68,9 +68,9 @@ namespace com.norriria.gameworks.webview
                 isClickable = false;
                 if (transform != null)
                 {
-                    // DestroyImmediate removes the panel in the same frame, so nothing on this
-                    // component may run after this call.
-                    GameObject.DestroyImmediate(transform.gameObject);
+                    // DestroyImmediate removes the panel with its root object in the same frame, so
+                    // nothing on this component may run after this call.
+                    GameObject.DestroyImmediate(transform.root.gameObject);
                 }
             }
         }
@@ -328,9 +328,9 @@ namespace com.norriria.gameworks.webview
 
         public static void openHPLink(string url)
         {
-            // The editor opens the link directly; device builds go through a Java class, and
-            // failures there are only logged.
-            if (Application.isEditor)
+            // The editor and iOS open the link directly; other builds go through a Java class,
+            // and failures there are only logged.
+            if (Application.isEditor || Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 Application.OpenURL(url);
             }
