@@ -215,7 +215,7 @@ namespace DG.Tweening
             return DOTween.Add(t);
         }
 
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
             return DOTween.Kill(target);
         }
