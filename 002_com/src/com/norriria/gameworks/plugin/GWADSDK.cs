@@ -60,21 +60,21 @@ namespace com.norriria.gameworks.plugin
             s_instance = null;
         }
         /// <summary>
-        /// Every call looks the bridge singleton up again through GetInstance, so no Java reference
-        /// is kept between calls.
+        /// Every call looks the bridge singleton up again through GetInstance and releases both Java
+        /// references when it returns, so none is kept between calls.
         /// </summary>
         public void Initialize()
         {
-            AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
-            AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
+            using AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
+            using AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
             ao.Call("initialize");
             m_bInitialized = true;
         }
 
         public void EnableDebugOutput()
         {
-            AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
-            AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
+            using AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
+            using AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
             ao.Call("enableDebugOutput");
         }
 
@@ -86,8 +86,8 @@ namespace com.norriria.gameworks.plugin
         {
             successAction = successCallback;
             failAction = failCallback;
-            AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
-            AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
+            using AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
+            using AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
             ao.Call("showInterstitialAd");
         }
 
@@ -95,8 +95,8 @@ namespace com.norriria.gameworks.plugin
         {
             successAction = successCallback;
             failAction = failCallback;
-            AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
-            AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
+            using AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
+            using AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
             ao.Call("showInterstitialAdWithTimeInterval");
         }
 
@@ -105,15 +105,15 @@ namespace com.norriria.gameworks.plugin
             successAction = successCallback;
             failAction = failCallback;
 
-            AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
-            AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
+            using AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
+            using AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
             ao.Call("showVideoAd");
         }
 
         public void ShowTestPanel()
         {
-            AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
-            AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
+            using AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
+            using AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
             ao.Call("showTestPanel");
         }
 
@@ -136,22 +136,22 @@ namespace com.norriria.gameworks.plugin
 
         public void SetBannerLayoutGravity(GWADBannerGravity gravity)
         {
-            AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
-            AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
+            using AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
+            using AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
             ao.Call("setBannerLayoutGravity", (int)gravity);
         }
 
         public void ShowBannerAd()
         {
-            AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
-            AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
+            using AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
+            using AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
             ao.Call("showBannerAd");
         }
 
         public void HideBannerAd()
         {
-            AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
-            AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
+            using AndroidJavaObject aj = new AndroidJavaObject(MGR_CLASS_NAME);
+            using AndroidJavaObject ao = aj.CallStatic<AndroidJavaObject>("GetInstance");
             ao.Call("hideBannerAd");
         }
 
