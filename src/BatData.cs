@@ -20,7 +20,7 @@ public class BatData
     /// </summary>
     public void SetBatData(int batNum, int batLv, bool isEvolution)
     {
-        BatMasterData master = SingletonMonoBehaviour<GameManager>.Instance.GetBatMasterDatas()[batNum - 1];
+        BatMasterData master = GameManager.Instance.GetBatMasterDatas()[batNum - 1];
         int lv = batLv == 0 ? 1 : batLv;
 
         if (isEvolution)

@@ -49,7 +49,7 @@ public class CoinBoardController : MonoBehaviour
         int plusCoinNum = startNum;
         for (int i = 0; i < 10; i++)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_RESULT_COIN_COUNT);
+            SoundManager.Instance.PlaySE(SoundData.SE_UI_RESULT_COIN_COUNT);
             yield return null;
             plusCoinNum += p;
             if (plusCoinNum < num)

@@ -101,7 +101,7 @@ public class FooterController : MonoBehaviour
         {
             return;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
         EventInTransition.Invoke();
         modeEvent.Invoke();
         DOVirtual.DelayedCall(TRANSITION_TIME, () => EventEndTransition.Invoke());
@@ -128,7 +128,7 @@ public class FooterController : MonoBehaviour
         {
             return;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
         buttonEvent.Invoke();
     }
 }

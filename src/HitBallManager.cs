@@ -52,23 +52,23 @@ public class HitBallManager : MonoBehaviour
         {
             case "s":
                 {
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_GAME_BATTER_HIT_P_SP);
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_GAME_BATTER_HIT_SP);
+                    SoundManager.Instance.PlaySE(SoundData.SE_GAME_BATTER_HIT_P_SP);
+                    SoundManager.Instance.PlaySE(SoundData.SE_GAME_BATTER_HIT_SP);
                     break;
                 }
             case "p":
                 {
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_GAME_BATTER_HIT_P_SP);
+                    SoundManager.Instance.PlaySE(SoundData.SE_GAME_BATTER_HIT_P_SP);
                     break;
                 }
             case "g":
                 {
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_GAME_BATTER_HIT_G1);
+                    SoundManager.Instance.PlaySE(SoundData.SE_GAME_BATTER_HIT_G1);
                     break;
                 }
             case "o":
                 {
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_GAME_BATTER_HIT_G2);
+                    SoundManager.Instance.PlaySE(SoundData.SE_GAME_BATTER_HIT_G2);
                     break;
                 }
         }

@@ -291,7 +291,7 @@ public class HomeController : MonoBehaviour {
         }
 		GameManager.Instance.AnalyticsAdStamina ();
 
-		SingletonMono<GameAdManager>.Instance.ShowVideo(() => {
+		GameAdManager.Instance.ShowVideo(() => {
 			CustomDebug.log("[HomeController] 広告最後まで完了");
 			// The listener is added here and removed in OnStaminaPlus, so each finished video adds
 			// exactly one pending call.

@@ -101,7 +101,7 @@ public class MapStageController : MonoBehaviour, IPointerClickHandler
         }
 
 		CustomDebug.log("選択したこと送信");
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_MAP_SELECT, 0.0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_MAP_SELECT, 0.0f);
 		myEvent.Invoke();
 
     }
@@ -122,7 +122,7 @@ public class MapStageController : MonoBehaviour, IPointerClickHandler
     IEnumerator openSE() {
         // Delays the unlock sound by 0.6 s into the "open" animation.
         yield return new WaitForSeconds(0.6f);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_MAP_STAGE_UNLOCK, 0.0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_MAP_STAGE_UNLOCK, 0.0f);
     }
 
 	void OnShowOpenAnimation(){

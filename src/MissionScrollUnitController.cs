@@ -98,7 +98,7 @@ public class MissionScrollUnitController : MonoBehaviour {
 	private void OnGetClick () {
 		// Removed before raising the event so a second tap cannot claim the same reward twice.
 		ButtonGet.onClick.RemoveAllListeners();
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
+		SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
 
 		EventOnGetClick.Invoke();
 	}

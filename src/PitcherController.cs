@@ -98,9 +98,9 @@ public class PitcherController : MonoBehaviour
         CustomDebug.log("[PitcherController] BallThrow");
         if(stageNum != 8) {
             // stageNum must be between 1 and 11 to index the eleven-entry list.
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(seThrowList[stageNum - 1], 0f);
+            SoundManager.Instance.PlaySE(seThrowList[stageNum - 1], 0f);
         } else {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(seThrow8, 0f);
+            SoundManager.Instance.PlaySE(seThrow8, 0f);
         }
         // Listeners are notified only after the throw sound has started.
         myEvent.Invoke();

@@ -139,7 +139,7 @@ public class ResultMissionController : MonoBehaviour
     {
         // Removing the listener first stops a second tap from starting the exit again.
         ButtonNext.onClick.RemoveListener(Hide);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
 
 
         mission1Con.gameObject.transform.DOLocalMoveX(-219, 0.3f); ;

@@ -116,7 +116,7 @@ public class ResultMissionRevengeController : MonoBehaviour
     {
         // Removing the listener first stops repeat taps from restarting the exit.
         ButtonNext.onClick.RemoveListener(Hide);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
 
         mission1Con.gameObject.transform.DOLocalMoveX(-219, 0.3f); ;
         // OnHide fires once, when the delayed second panel ends at 0.45 s.

@@ -225,7 +225,7 @@ public class ResultScoreRevengeController : MonoBehaviour
             {
                 ShowCoin();
             });
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_RESULT_HIGHSCORE);
+            SoundManager.Instance.PlaySE(SoundData.SE_UI_RESULT_HIGHSCORE);
         }
         else
         {
@@ -267,7 +267,7 @@ public class ResultScoreRevengeController : MonoBehaviour
             ButtonHome.onClick.AddListener(GoHome);
 
             // 動画再生可能な場合は広告ふきだしを表示する
-            if (SingletonMono<GameAdManager>.Instance.getRewardOK() == true && scoreData.Coin > 0)
+            if (GameAdManager.Instance.getRewardOK() == true && scoreData.Coin > 0)
             {
                 // ふきだし表示
                 fukidashiController.gameObject.SetActive(true);
@@ -346,12 +346,12 @@ public class ResultScoreRevengeController : MonoBehaviour
         CustomDebug.log("[ResultScoreController] PlayAd");
         fukidashiController.myEvent.RemoveListener(PlayAd);
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
 
         // アナリティクス
-        SingletonMonoBehaviour<GameManager>.Instance.AnalyticsAdCoin();
+        GameManager.Instance.AnalyticsAdCoin();
 
-        SingletonMono<GameAdManager>.Instance.ShowVideo(
+        GameAdManager.Instance.ShowVideo(
             delegate ()
             {
                 CustomDebug.log("[ResultScoreController] 広告最後まで完了");

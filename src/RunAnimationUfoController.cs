@@ -21,7 +21,7 @@ public class RunAnimationUfoController : MonoBehaviour
         // This list has 12 entries, so lastStage must be in 0..11. Stage 11 reuses ufo0, and any
         // other value throws.
         List<Sprite> ufoList = new List<Sprite> { ufo0, ufo1, ufo2, ufo3, ufo4, ufo5, ufo6, ufo7, ufo8, ufo9, ufo10, ufo0 };
-        Sprite sprite = ufoList[SingletonMonoBehaviour<GameManager>.Instance.GameData.lastStage];
+        Sprite sprite = ufoList[GameManager.Instance.GameData.lastStage];
         gameObject.GetComponent<Image>().sprite = sprite;
     }
 }

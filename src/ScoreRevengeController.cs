@@ -78,7 +78,7 @@ public class ScoreRevengeController : MonoBehaviour
         int p = (int)UnityEngine.Mathf.Floor(score / 45);
         for (int i = 0; i < 45; i++)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_RESULT_COIN_COUNT);
+            SoundManager.Instance.PlaySE(SoundData.SE_UI_RESULT_COIN_COUNT);
             yield return null;
             plusNum += p;
             // Intermediate values never reach or pass the final score. The exact value is set
@@ -88,7 +88,7 @@ public class ScoreRevengeController : MonoBehaviour
                 SetScore(plusNum);
             }
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_RESULT_COIN_DECIDE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_RESULT_COIN_DECIDE);
         SetScore(score);
         myEvent.Invoke();
     }

@@ -93,7 +93,7 @@ public class SpGaugeController : MonoBehaviour
         {
             SpGaugeAnimation.gameObject.SetActive(true);
             SpGaugeAnimationAnimator.Play("spFull");
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_GAME_BATTER_SP_FULL, 0.0f);
+            SoundManager.Instance.PlaySE(SoundData.SE_GAME_BATTER_SP_FULL, 0.0f);
         }
         else
         {

@@ -344,16 +344,16 @@ public class StageDetailController : MonoBehaviour
         }
 
         // Stamina equal to the cost counts as enough, matching the ">=" test in PlayButtonSet.
-        if (SingletonMonoBehaviour<GameManager>.Instance.GameData.stamina >= currentStageCost)
+        if (GameManager.Instance.GameData.stamina >= currentStageCost)
         {
             isStaminaEnough = true;
             if (!isRevenge)
             {
-                SetStageDetail(stageClearNum, starList, staminaList, selectedDifficulty, SingletonMonoBehaviour<GameManager>.Instance.GameData.stamina);
+                SetStageDetail(stageClearNum, starList, staminaList, selectedDifficulty, GameManager.Instance.GameData.stamina);
             }
             else
             {
-                SetRevengeDetail(revengeScore, stageClearNum, starList, staminaList, selectedDifficulty, SingletonMonoBehaviour<GameManager>.Instance.GameData.stamina);
+                SetRevengeDetail(revengeScore, stageClearNum, starList, staminaList, selectedDifficulty, GameManager.Instance.GameData.stamina);
             }
         }
     }
@@ -370,7 +370,7 @@ public class StageDetailController : MonoBehaviour
             return;
         }
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_MAP_TAB);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_MAP_TAB);
 
         selectedDifficulty = 1;
         SelectDifficultyEvent.Invoke();
@@ -383,7 +383,7 @@ public class StageDetailController : MonoBehaviour
             return;
         }
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_MAP_TAB);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_MAP_TAB);
 
         selectedDifficulty = 2;
         SelectDifficultyEvent.Invoke();
@@ -396,7 +396,7 @@ public class StageDetailController : MonoBehaviour
             return;
         }
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_MAP_TAB);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_MAP_TAB);
 
         selectedDifficulty = 3;
         SelectDifficultyEvent.Invoke();
@@ -409,7 +409,7 @@ public class StageDetailController : MonoBehaviour
             return;
         }
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_MAP_TAB);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_MAP_TAB);
 
         selectedDifficulty = 4;
         SelectDifficultyEvent.Invoke();
@@ -428,7 +428,7 @@ public class StageDetailController : MonoBehaviour
         // The listener is removed before the event fires, so a second tap cannot start play twice.
         // It comes back only through PlayButtonSet or ReSetStamina.
         ButtonPlayBall.onClick.RemoveListener(OnClickPlayBall);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_DECIDE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_DECIDE);
         PlayClickEvent.Invoke();
     }
 

@@ -78,17 +78,17 @@ public class StaminaGaugeController : MonoBehaviour
         // method again.
         StaminaGetAnimation.myEvent.RemoveListener(StaminaGet1);
         StaminaGetAnimation.myEvent.AddListener(StaminaGet2);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_MAP_STAMINA_GET, 0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_MAP_STAMINA_GET, 0f);
 
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataStamina(1, true);
+        GameManager.Instance.SetGameDataStamina(1, true);
     }
 
     private void StaminaGet2()
     {
         StaminaGetAnimation.myEvent.RemoveListener(StaminaGet2);
         StaminaGetAnimation.gameObject.SetActive(false);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_MAP_STAMINA_GET, 0f);
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataStamina(1, true);
+        SoundManager.Instance.PlaySE(SoundData.SE_MAP_STAMINA_GET, 0f);
+        GameManager.Instance.SetGameDataStamina(1, true);
         // Runs only after both steps, which tells listeners the whole refill has finished.
         myEvent.Invoke();
     }

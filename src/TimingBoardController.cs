@@ -83,7 +83,7 @@ public class TimingBoardController : MonoBehaviour {
 					.SetDelay (t)
 					.OnComplete (() => {
 						//1点ごとにSE
-						SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (seName);
+						SoundManager.Instance.PlaySE (seName);
 					});
 			} else {
 				//最後の一点

@@ -79,7 +79,7 @@ public class TimingNumberController : MonoBehaviour
         int p = (int)UnityEngine.Mathf.Floor(coinNum / 10);
         for (int i = 0; i < 10; i++)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_RESULT_COIN_COUNT);
+            SoundManager.Instance.PlaySE(SoundData.SE_UI_RESULT_COIN_COUNT);
             yield return null;
             plusCoinNum += p;
             if (plusCoinNum < coinNum)

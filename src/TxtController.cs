@@ -26,7 +26,7 @@ public class TxtController : MonoBehaviour
             sprList = new List<Sprite>(){jp, en, cn, kr, tw};
         }
         // A language value outside 0 to 4 throws. The object needs an Image component.
-        Sprite nowSpr = sprList[SingletonMonoBehaviour<GameManager>.Instance.GameData.language];
+        Sprite nowSpr = sprList[GameManager.Instance.GameData.language];
         gameObject.GetComponent<Image>().sprite = nowSpr;
     }
 }

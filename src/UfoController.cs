@@ -30,7 +30,7 @@ public class UfoController : MonoBehaviour
     public void AppearUfo()
     {
 	    animator.Play("Appear");
-	    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_GAME_UFO_LIGHTUP, 0.0f);
+	    SoundManager.Instance.PlaySE(SoundData.SE_GAME_UFO_LIGHTUP, 0.0f);
     }
 
     private void AppearEnemy()
@@ -50,7 +50,7 @@ public class UfoController : MonoBehaviour
     public void DestructionUfo()
     {
 	    animator.Play("Destruction");
-	    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_GAME_UFO_EXPLOSION_BEFORE, 0.0f);
+	    SoundManager.Instance.PlaySE(SoundData.SE_GAME_UFO_EXPLOSION_BEFORE, 0.0f);
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ public class UfoController : MonoBehaviour
     /// </summary>
     private void ExplosionUfo()
     {
-	    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_GAME_UFO_EXPLOSION, 0.0f);
+	    SoundManager.Instance.PlaySE(SoundData.SE_GAME_UFO_EXPLOSION, 0.0f);
     }
 
     public void SetActiveUfo(bool boo)

@@ -140,7 +140,7 @@ public class UiController : MonoBehaviour
     /// </summary>
     void Start()
     {
-        if (SingletonMonoBehaviour<GameManager>.Instance.FirstPlay != 0)
+        if (GameManager.Instance.FirstPlay != 0)
         {
           transitionBlackController.Hide();
         }else
@@ -530,7 +530,7 @@ public class UiController : MonoBehaviour
   void OnNoAdx3CoinPlus()
     {
       int coin = coinNum * 3;
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataCoinNum(true, coin - coinNum);
+        GameManager.Instance.SetGameDataCoinNum(true, coin - coinNum);
         StartCoroutine(NoAdx3CoinPlus(coin));
     }
 
@@ -551,7 +551,7 @@ public class UiController : MonoBehaviour
     void OnAdCoinPlus()
     {
         int coin = coinNum * 3;
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataCoinNum(true, coin - coinNum);
+        GameManager.Instance.SetGameDataCoinNum(true, coin - coinNum);
            
         StartCoroutine(AdCoinPlus(coin));
     
@@ -571,10 +571,10 @@ public class UiController : MonoBehaviour
     void GoHome()
     {
         resultScoreController.goHomeEvent.RemoveListener(GoHome);
-        if(SingletonMonoBehaviour<GameManager>.Instance.FirstPlay == 0)
+        if(GameManager.Instance.FirstPlay == 0)
         {//最上位ステージ（ホームで表示するステージ）を初期化
-          SingletonMonoBehaviour<GameManager>.Instance.FirstPlay = 1;
-          SingletonMonoBehaviour<GameManager>.Instance.NumShowTutorial = 3;
+          GameManager.Instance.FirstPlay = 1;
+          GameManager.Instance.NumShowTutorial = 3;
         }
         transitionBlackController.myEvent.AddListener(OnTransition);
         transitionBlackController.InTransition();
@@ -587,8 +587,8 @@ public class UiController : MonoBehaviour
     void OnTransition()
     {
         transitionBlackController.myEvent.RemoveListener(OnTransition);
-        SingletonMonoBehaviour<GameManager>.Instance.SetLastPlayMode(LastPlayMode.Normal);
-        SingletonMonoBehaviour<GameManager>.Instance.LoadSceneMap();
+        GameManager.Instance.SetLastPlayMode(LastPlayMode.Normal);
+        GameManager.Instance.LoadSceneMap();
     }
 
     // リベンジ
@@ -725,7 +725,7 @@ public class UiController : MonoBehaviour
     void OnNoAdx3CoinPlusRevenge()
     {
       int coin = revengeScoreData.Coin * 3;
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataCoinNum(true, coin - revengeScoreData.Coin);
+        GameManager.Instance.SetGameDataCoinNum(true, coin - revengeScoreData.Coin);
         StartCoroutine(NoAdx3CoinPlusRevenge(coin));
     }
 
@@ -740,7 +740,7 @@ public class UiController : MonoBehaviour
     {
         CustomDebug.log("[UiController] OnAdCoinPlusRevenge");
         int coin = revengeScoreData.Coin * 3;
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataCoinNum(true, coin - revengeScoreData.Coin);
+        GameManager.Instance.SetGameDataCoinNum(true, coin - revengeScoreData.Coin);
            
         StartCoroutine(AdCoinPlusRevenge(coin));
     
@@ -770,8 +770,8 @@ public class UiController : MonoBehaviour
         CustomDebug.log("[UiController] OnTransitionRevenge");
         transitionBlackController.myEvent.RemoveListener(OnTransitionRevenge);
            
-        SingletonMonoBehaviour<GameManager>.Instance.SetLastPlayMode(LastPlayMode.Normal);
-        SingletonMonoBehaviour<GameManager>.Instance.LoadSceneMap();
+        GameManager.Instance.SetLastPlayMode(LastPlayMode.Normal);
+        GameManager.Instance.LoadSceneMap();
     }
 
     public void HideEnemyHpGauge()

@@ -38,7 +38,7 @@ public class WIndowThankyouShopController : MonoBehaviour {
 	}
 
 	public void Show (bool isBuyNoAd3xCoinsNow, bool isBuyThunderBatNow, bool isBuyLegendBatNow) {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_RESULT_HIGHSCORE);
+		SoundManager.Instance.PlaySE(SoundData.SE_UI_RESULT_HIGHSCORE);
 
 		ButtonClose.onClick.RemoveAllListeners();
 		ButtonClose.onClick.AddListener(new UnityAction(Close));
@@ -113,7 +113,7 @@ public class WIndowThankyouShopController : MonoBehaviour {
 		// Removed first so the close event fires once per Show.
 		ButtonClose.onClick.RemoveAllListeners();
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
+		SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
 
 		EventClose.Invoke();
 	}

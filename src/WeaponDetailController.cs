@@ -278,7 +278,7 @@ public class WeaponDetailController : MonoBehaviour {
     // Listeners are removed before raising the event so a second tap during the same frame cannot
     // buy twice; SetBatDetail or SetChangeStatus must run again to re-arm the button.
     buttonBuy.onClick.RemoveAllListeners ();
-    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SoundData.SE_UI_WEAPON_BUY, 0);
+    SoundManager.Instance.PlaySE (SoundData.SE_UI_WEAPON_BUY, 0);
 
     EventBuy.Invoke ();
   }
@@ -289,7 +289,7 @@ public class WeaponDetailController : MonoBehaviour {
 
     CustomDebug.log("[WeaponDetailController] OnLevelUp");
     buttonLevelUp.onClick.RemoveAllListeners ();
-    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SoundData.SE_UI_WEAPON_LEVELUP, 0);
+    SoundManager.Instance.PlaySE (SoundData.SE_UI_WEAPON_LEVELUP, 0);
 
     EventLevelUp.Invoke ();
   }
@@ -300,7 +300,7 @@ public class WeaponDetailController : MonoBehaviour {
 
     CustomDebug.log("[WeaponDetailController] OnEvolution");
     buttonEvolution.onClick.RemoveAllListeners ();
-    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SoundData.SE_UI_WEAPON_LEVELUP, 0);
+    SoundManager.Instance.PlaySE (SoundData.SE_UI_WEAPON_LEVELUP, 0);
 
     EventEvolution.Invoke ();
   }
@@ -312,7 +312,7 @@ public class WeaponDetailController : MonoBehaviour {
     if (isAnimating) return;
 
     CustomDebug.log("[WeaponDetailController] OnShop");
-    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SoundData.SE_UI_WEAPON_LEVELUP, 0);
+    SoundManager.Instance.PlaySE (SoundData.SE_UI_WEAPON_LEVELUP, 0);
 
     EventShop.Invoke ();
   }
@@ -326,8 +326,8 @@ public class WeaponDetailController : MonoBehaviour {
     if (currentBat == (int)WeaponNum.WEAPON_NUMBER.ANNAORTHER
       || currentBat == (int)WeaponNum.WEAPON_NUMBER.OPTIONBAT) {
       batNum = currentBat;
-      batLv = SingletonMonoBehaviour<GameManager>.Instance.GameData.batList [batNum - 1];
-      evolution = SingletonMonoBehaviour<GameManager>.Instance.GameData.batEvolutionList [batNum - 1];
+      batLv = GameManager.Instance.GameData.batList [batNum - 1];
+      evolution = GameManager.Instance.GameData.batEvolutionList [batNum - 1];
     }
 
     CustomDebug.log("[WeaponDetailController] SetChangeStatus/ batNum = " + batNum + " / batLv = " + batLv + " / evolution = " + evolution);

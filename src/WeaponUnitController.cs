@@ -45,7 +45,7 @@ public class WeaponUnitController : MonoBehaviour, IPointerClickHandler {
   public void OnPointerClick(PointerEventData eventData){
     // 選択してないやつのみ反応
     if (!isSelected) {
-      SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SoundData.SE_UI_WEAPON_SELECT, 0);
+      SoundManager.Instance.PlaySE (SoundData.SE_UI_WEAPON_SELECT, 0);
       myEvent.Invoke ();
     }
   }

@@ -35,7 +35,7 @@ public class WindowError : MonoBehaviour {
 		ButtonOk.onClick.RemoveAllListeners();
 		ButtonClose.onClick.RemoveAllListeners();
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
+		SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
 
         EventClose.Invoke();
 	}

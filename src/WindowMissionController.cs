@@ -63,7 +63,7 @@ public class WindowMissionController : MonoBehaviour
     void Close()
     {
         ButtonClose.onClick.RemoveAllListeners();
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
         EventClose.Invoke();
     }
 

@@ -44,6 +44,6 @@ public class WindowNoticeController : MonoBehaviour
     {
         ButtonYes.onClick.RemoveAllListeners();
         ButtonNo.onClick.RemoveAllListeners();
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
     }
 }

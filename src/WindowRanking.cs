@@ -51,14 +51,14 @@ public class WindowRanking : MonoBehaviour
     void OnRename()
     {
         ButtonClose.onClick.RemoveAllListeners();
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
         EventRename.Invoke();
     }
 
     void Close()
     {
         ButtonClose.onClick.RemoveAllListeners();
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
         EventClose.Invoke();
     }
 

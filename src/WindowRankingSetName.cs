@@ -56,6 +56,6 @@ public class WindowRankingSetName : MonoBehaviour
     {
         ButtonOk.onClick.RemoveAllListeners();
         ButtonClose.onClick.RemoveAllListeners();
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL);
     }
 }

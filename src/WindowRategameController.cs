@@ -30,9 +30,9 @@ public class WindowRategameController : MonoBehaviour
 
     void OnReview()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataIsReview();
-        SingletonMonoBehaviour<GameManager>.Instance.ReviewPlease();
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        GameManager.Instance.SetGameDataIsReview();
+        GameManager.Instance.ReviewPlease();
     }
 
     /// <summary>
@@ -41,7 +41,7 @@ public class WindowRategameController : MonoBehaviour
     void Close()
     {
         ButtonClose.onClick.RemoveAllListeners();
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
         EventClose.Invoke();
     }
 }

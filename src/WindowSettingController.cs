@@ -68,7 +68,7 @@ public class WindowSettingController : MonoBehaviour
         ToggleSe.EventOn.RemoveAllListeners();
         ToggleSe.EventOff.RemoveAllListeners();
 
-        if (SingletonMonoBehaviour<GameManager>.Instance.GameData.bgm == 1)
+        if (GameManager.Instance.GameData.bgm == 1)
         {
             // The handler is attached to the event of the state the toggle is in now, so pressing
             // an "on" toggle runs ChangeBgmOff; only one of EventOn/EventOff ever has a listener.
@@ -82,7 +82,7 @@ public class WindowSettingController : MonoBehaviour
         }
 
         // bgm and se use 1 for on; any other stored value is shown and handled as off.
-        if (SingletonMonoBehaviour<GameManager>.Instance.GameData.se == 1)
+        if (GameManager.Instance.GameData.se == 1)
         {
             ToggleSe.EventOn.AddListener(ChangeSeOff);
             ToggleSe.SetToggle(true);
@@ -118,7 +118,7 @@ public class WindowSettingController : MonoBehaviour
 
         // Languages are 0 jp, 1 en, 2 chs, 3 kr, 4 cht. Any other value leaves buttons with no
         // listeners and their visibility unchanged from before.
-        switch (SingletonMonoBehaviour<GameManager>.Instance.GameData.language)
+        switch (GameManager.Instance.GameData.language)
         {
             case 0://jp
                 ButtonJp.gameObject.SetActive(false);
@@ -208,43 +208,43 @@ public class WindowSettingController : MonoBehaviour
 
     void ChangeBgmOff()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
         // The listener on the event that just fired is removed before switching, so the same press
         // cannot toggle back; the opposite event then gets the handler for the next press.
         ToggleBgm.EventOn.RemoveAllListeners();
         // Passing true here turns music off, matching the toggle being set to false below;
         // SetGameDataBgm and ChangeBgmVolume take "off" as true.
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataBgm(true);
-        SingletonMonoBehaviour<SoundManager>.Instance.ChangeBgmVolume(true);
+        GameManager.Instance.SetGameDataBgm(true);
+        SoundManager.Instance.ChangeBgmVolume(true);
         ToggleBgm.EventOff.AddListener(ChangeBgmOn);
         ToggleBgm.SetToggle(false);
     }
     void ChangeBgmOn()
     {
         // Mirror of ChangeBgmOff: false means on, and the next press is routed through EventOn.
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
         ToggleBgm.EventOff.RemoveAllListeners();
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataBgm(false);
-        SingletonMonoBehaviour<SoundManager>.Instance.ChangeBgmVolume(false);
+        GameManager.Instance.SetGameDataBgm(false);
+        SoundManager.Instance.ChangeBgmVolume(false);
         ToggleBgm.EventOn.AddListener(ChangeBgmOff);
         ToggleBgm.SetToggle(true);
     }
     void ChangeSeOff()
     {
         // Same swap pattern as the BGM handlers, applied to sound effects.
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
         ToggleSe.EventOn.RemoveAllListeners();
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataSe(true);
-        SingletonMonoBehaviour<SoundManager>.Instance.ChangeSeVolume(true);
+        GameManager.Instance.SetGameDataSe(true);
+        SoundManager.Instance.ChangeSeVolume(true);
         ToggleSe.EventOff.AddListener(ChangeSeOn);
         ToggleSe.SetToggle(false);
     }
     void ChangeSeOn()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
         ToggleSe.EventOff.RemoveAllListeners();
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataSe(false);
-        SingletonMonoBehaviour<SoundManager>.Instance.ChangeSeVolume(false);
+        GameManager.Instance.SetGameDataSe(false);
+        SoundManager.Instance.ChangeSeVolume(false);
         ToggleSe.EventOn.AddListener(ChangeSeOff);
         ToggleSe.SetToggle(true);
     }
@@ -256,36 +256,36 @@ public class WindowSettingController : MonoBehaviour
     /// </summary>
     void OnJp()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataLanguage(0);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        GameManager.Instance.SetGameDataLanguage(0);
         homeTxtManager.SetTxt();
         SetLanguagebButton();
     }
     void OnEn()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataLanguage(1);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        GameManager.Instance.SetGameDataLanguage(1);
         homeTxtManager.SetTxt();
         SetLanguagebButton();
     }
     void OnCn()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataLanguage(2);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        GameManager.Instance.SetGameDataLanguage(2);
         homeTxtManager.SetTxt();
         SetLanguagebButton();
     }
     void OnKr()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataLanguage(3);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        GameManager.Instance.SetGameDataLanguage(3);
         homeTxtManager.SetTxt();
         SetLanguagebButton();
     }
     void OnTw()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataLanguage(4);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        GameManager.Instance.SetGameDataLanguage(4);
         homeTxtManager.SetTxt();
         SetLanguagebButton();
     }
@@ -295,9 +295,9 @@ public class WindowSettingController : MonoBehaviour
     /// </summary>
     void OnReview()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataIsReview();
-        SingletonMonoBehaviour<GameManager>.Instance.ReviewPlease();
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        GameManager.Instance.SetGameDataIsReview();
+        GameManager.Instance.ReviewPlease();
     }
 
     /// <summary>
@@ -307,7 +307,7 @@ public class WindowSettingController : MonoBehaviour
     public void Close()
     {
         ButtonClose.onClick.RemoveAllListeners();
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_BUTTON_NORMAL, 0f);
         EventClose.Invoke();
     }
 }

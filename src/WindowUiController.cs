@@ -250,7 +250,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(Vector3.one,0.5F).SetEase(Ease.OutBack);
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
     }
 
     /// <summary>
@@ -284,7 +284,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     /// <summary>
@@ -373,7 +373,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(Vector3.one, 0.5F).SetEase(Ease.OutBack);
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
     }
 
     /// <summary>
@@ -403,7 +403,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     /// <summary>
@@ -433,7 +433,7 @@ public class WindowUiController : MonoBehaviour
     public void OpenWindowRategame()
     {
         //レビューしてくれと聞いた
-        SingletonMonoBehaviour<GameManager>.Instance.SetGameDataIsReview();
+        GameManager.Instance.SetGameDataIsReview();
 
 
         //背景の暗幕も開く
@@ -467,7 +467,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(Vector3.one, 0.5F).SetEase(Ease.OutBack);
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
     }
 
     /// <summary>
@@ -497,7 +497,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     /// <summary>
@@ -525,7 +525,7 @@ public class WindowUiController : MonoBehaviour
     public void OpenWindowCongratulations()
     {
         //全クリアした状態にする
-        SingletonMonoBehaviour<GameManager>.Instance.AllClear = 1;
+        GameManager.Instance.AllClear = 1;
 
 
         //背景の暗幕も開く
@@ -556,7 +556,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(Vector3.one, 0.5F).SetEase(Ease.OutBack);
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
     }
 
     /// <summary>
@@ -586,7 +586,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     /// <summary>
@@ -646,7 +646,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(Vector3.one, 0.5F).SetEase(Ease.OutBack);
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
     }
 
     /// <summary>
@@ -677,7 +677,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     /// <summary>
@@ -718,7 +718,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     void OnYesCloseWindowRestart()
@@ -782,7 +782,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(Vector3.one, 0.5F).SetEase(Ease.OutBack);
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
     }
 
     /// <summary>
@@ -820,7 +820,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     /// <summary>
@@ -924,7 +924,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(Vector3.one, 0.5F).SetEase(Ease.OutBack);
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
     }
 
     /// <summary>
@@ -954,7 +954,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     /// <summary>
@@ -1017,7 +1017,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(Vector3.one, 0.5F).SetEase(Ease.OutBack);
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
     }
 
 
@@ -1048,7 +1048,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(_endScale, 0.5F).SetEase(Ease.OutBack).OnComplete(OnCloseWindowRankingSetName);
         
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     /// <summary>
@@ -1105,7 +1105,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
 
@@ -1167,7 +1167,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(Vector3.one, 0.5F).SetEase(Ease.OutBack);
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
     }
 
     /// <summary>
@@ -1198,7 +1198,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     /// <summary>
@@ -1255,7 +1255,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
 
@@ -1343,7 +1343,7 @@ public class WindowUiController : MonoBehaviour
         _et_Transform.DOScale(Vector3.one, 0.5F).SetEase(Ease.OutBack);
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_OPEN);
     }
 
     /// <summary>
@@ -1373,7 +1373,7 @@ public class WindowUiController : MonoBehaviour
 
 
         //音を鳴らす
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
+        SoundManager.Instance.PlaySE(SoundData.SE_UI_COMMON_WINDOW_CLOSE);
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ namespace com.norriria.gameworks
         {
             if (!isLoaded)
             {
-                SingletonMono<XPlayerPrefsAppListener>.Instance.HookListener();
+                XPlayerPrefsAppListener.Instance.HookListener();
                 saveModel = new XPlayerPrefsSaveModel();
 
                 saveModel.LoadFromData(GetSaveDirectory(), SaveFileName);

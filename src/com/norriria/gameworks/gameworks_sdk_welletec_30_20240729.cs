@@ -663,7 +663,7 @@ public class GameworksNativeShare : SingletonMono<GameworksNativeShare>
         string url2 = url;
         string title2 = title;
         string desc2 = desc;
-        SingletonMono<GameworksNativeShare>.Instance.Share(title2, desc2, url2, imagepath);
+        GameworksNativeShare.Instance.Share(title2, desc2, url2, imagepath);
     }
 
     private System.Collections.IEnumerator shareCoro(
@@ -690,7 +690,7 @@ public class GameworksNativeShare : SingletonMono<GameworksNativeShare>
         string url2 = url;
         string title2 = title;
         string desc2 = desc;
-        SingletonMono<GameworksNativeShare>.Instance.Share(title2, desc2, url2, imagepath);
+        GameworksNativeShare.Instance.Share(title2, desc2, url2, imagepath);
     }
 
     public void Share(string title, string desc, string url, string imagePath)
