@@ -388,9 +388,9 @@ namespace com.norriria.gameworks
             inFSWrite = true;
             try
             {
-                string s = FrameworkUtils.JsonSerialize(this, needEncrypt: false);
+                string json = FrameworkUtils.JsonSerialize(this, needEncrypt: false);
                 System.Text.Encoding encoding = new System.Text.UTF8Encoding(encoderShouldEmitUTF8Identifier: false);
-                byte[] bytes = encoding.GetBytes(s);
+                byte[] bytes = encoding.GetBytes(json);
                 // If the content is identical to the last successful save, the write is skipped
                 // but onComplete is still called.
                 int crc = CRC32.GetCrc32(bytes);
@@ -424,14 +424,14 @@ namespace com.norriria.gameworks
                 }
                 if (chunkdata != null)
                 {
-                    string text = System.IO.Path.Combine(savePath, saveName);
+                    string filePath = System.IO.Path.Combine(savePath, saveName);
                     // The backup goes to PlayerPrefs before the file is written, so an interrupted
                     // file write still leaves a matching copy to load from.
-                    UnityEngine.PlayerPrefs.SetString(saveName + "_bkdata", EncodeBase64(chunkdata));
+                    UnityEngine.PlayerPrefs.SetString(saveName + BK_SUFFIX, EncodeBase64(chunkdata));
                     UnityEngine.PlayerPrefs.Save();
                     // OpenWrite does not truncate an existing file. SetLength(0) keeps a shorter
                     // save from leaving old trailing bytes after the new data.
-                    using (System.IO.Stream stream = System.IO.File.OpenWrite(text))
+                    using (System.IO.Stream stream = System.IO.File.OpenWrite(filePath))
                     {
                         stream.Seek(0L, System.IO.SeekOrigin.Begin);
                         stream.SetLength(0L);
@@ -460,9 +460,9 @@ namespace com.norriria.gameworks
             return System.Convert.ToBase64String(bytes);
         }
 
-        private static byte[] DecodeBase64(string result)
+        private static byte[] DecodeBase64(string base64)
         {
-            return System.Convert.FromBase64String(result);
+            return System.Convert.FromBase64String(base64);
         }
 
         /// <summary>
@@ -473,21 +473,21 @@ namespace com.norriria.gameworks
         {
             try
             {
-                fileName += "_bkdata";
+                fileName += BK_SUFFIX;
                 // Marks the data changed so the next Save rewrites both copies.
                 isChanged = true;
-                string text = UnityEngine.PlayerPrefs.GetString(fileName, "JTdCJTdE");
+                string backup = UnityEngine.PlayerPrefs.GetString(fileName, "JTdCJTdE");
                 System.Text.Encoding encoding = new System.Text.UTF8Encoding(encoderShouldEmitUTF8Identifier: false);
-                if (string.IsNullOrEmpty(text))
+                if (string.IsNullOrEmpty(backup))
                 {
                     return;
                 }
-                byte[] bytes = DecodeBase64(text);
-                string @string = string.Empty;
-                string string2 = string.Empty;
-                int num = 0;
-                int num2 = 0;
-                byte[] array = new byte[0];
+                byte[] bytes = DecodeBase64(backup);
+                string saveTag = string.Empty;
+                string dataTag = string.Empty;
+                int storedCrc = 0;
+                int payloadLength = 0;
+                byte[] payload = new byte[0];
                 // Anything shorter than 16 bytes cannot hold the header, so the pools are left as
                 // they are.
                 if (bytes.Length < 16)
@@ -500,25 +500,25 @@ namespace com.norriria.gameworks
                     using (System.IO.BinaryReader binaryReader = new System.IO.BinaryReader(input))
                     {
                         binaryReader.BaseStream.Seek(0L, System.IO.SeekOrigin.Begin);
-                        @string = encoding.GetString(binaryReader.ReadBytes(4));
-                        string2 = encoding.GetString(binaryReader.ReadBytes(4));
-                        num = binaryReader.ReadInt32();
-                        num2 = binaryReader.ReadInt32();
+                        saveTag = encoding.GetString(binaryReader.ReadBytes(4));
+                        dataTag = encoding.GetString(binaryReader.ReadBytes(4));
+                        storedCrc = binaryReader.ReadInt32();
+                        payloadLength = binaryReader.ReadInt32();
                         // ReadBytes returns fewer bytes if the stored length is larger than what
                         // remains. The CRC check below then rejects the data.
-                        array = binaryReader.ReadBytes(num2);
-                        int crc = CRC32.GetCrc32(array);
-                        if (!@string.Equals("SAVE") || !string2.Equals("DATA"))
+                        payload = binaryReader.ReadBytes(payloadLength);
+                        int crc = CRC32.GetCrc32(payload);
+                        if (!saveTag.Equals("SAVE") || !dataTag.Equals("DATA"))
                         {
                             isLoaded = true;
                             return;
                         }
-                        if (crc != num)
+                        if (crc != storedCrc)
                         {
                             isLoaded = true;
                             return;
                         }
-                        XPlayerPrefsSaveModel xPlayerPrefsSaveModel = FrameworkUtils.JsonDeserialize<XPlayerPrefsSaveModel>(encoding.GetString(array));
+                        XPlayerPrefsSaveModel xPlayerPrefsSaveModel = FrameworkUtils.JsonDeserialize<XPlayerPrefsSaveModel>(encoding.GetString(payload));
                         // The pools are replaced wholesale with the deserialized ones, so entries
                         // set before loading are dropped.
                         intPool = xPlayerPrefsSaveModel.intPool;
@@ -546,46 +546,46 @@ namespace com.norriria.gameworks
             isChanged = true;
             try
             {
-                string text = System.IO.Path.Combine(path, fileName);
+                string filePath = System.IO.Path.Combine(path, fileName);
                 System.Text.Encoding encoding = new System.Text.UTF8Encoding(encoderShouldEmitUTF8Identifier: false);
-                if (System.IO.File.Exists(text))
+                if (System.IO.File.Exists(filePath))
                 {
-                    byte[] array = System.IO.File.ReadAllBytes(text);
-                    string @string = string.Empty;
-                    string string2 = string.Empty;
-                    int num = 0;
-                    int num2 = 0;
-                    byte[] array2 = new byte[0];
-                    if (array.Length < 16)
+                    byte[] fileBytes = System.IO.File.ReadAllBytes(filePath);
+                    string saveTag = string.Empty;
+                    string dataTag = string.Empty;
+                    int storedCrc = 0;
+                    int payloadLength = 0;
+                    byte[] payload = new byte[0];
+                    if (fileBytes.Length < 16)
                     {
                         isLoaded = true;
                         LoadFromBackup(path, fileName);
                         return;
                     }
-                    using (System.IO.MemoryStream input = new System.IO.MemoryStream(array))
+                    using (System.IO.MemoryStream input = new System.IO.MemoryStream(fileBytes))
                     {
                         using (System.IO.BinaryReader binaryReader = new System.IO.BinaryReader(input))
                         {
                             binaryReader.BaseStream.Seek(0L, System.IO.SeekOrigin.Begin);
-                            @string = encoding.GetString(binaryReader.ReadBytes(4));
-                            string2 = encoding.GetString(binaryReader.ReadBytes(4));
-                            num = binaryReader.ReadInt32();
-                            num2 = binaryReader.ReadInt32();
-                            array2 = binaryReader.ReadBytes(num2);
-                            int crc = CRC32.GetCrc32(array2);
-                            if (!@string.Equals("SAVE") || !string2.Equals("DATA"))
+                            saveTag = encoding.GetString(binaryReader.ReadBytes(4));
+                            dataTag = encoding.GetString(binaryReader.ReadBytes(4));
+                            storedCrc = binaryReader.ReadInt32();
+                            payloadLength = binaryReader.ReadInt32();
+                            payload = binaryReader.ReadBytes(payloadLength);
+                            int crc = CRC32.GetCrc32(payload);
+                            if (!saveTag.Equals("SAVE") || !dataTag.Equals("DATA"))
                             {
                                 isLoaded = true;
                                 LoadFromBackup(path, fileName);
                                 return;
                             }
-                            if (crc != num)
+                            if (crc != storedCrc)
                             {
                                 isLoaded = true;
                                 LoadFromBackup(path, fileName);
                                 return;
                             }
-                            XPlayerPrefsSaveModel xPlayerPrefsSaveModel = FrameworkUtils.JsonDeserialize<XPlayerPrefsSaveModel>(encoding.GetString(array2));
+                            XPlayerPrefsSaveModel xPlayerPrefsSaveModel = FrameworkUtils.JsonDeserialize<XPlayerPrefsSaveModel>(encoding.GetString(payload));
                             intPool = xPlayerPrefsSaveModel.intPool;
                             boolPool = xPlayerPrefsSaveModel.boolPool;
                             floatPool = xPlayerPrefsSaveModel.floatPool;
