@@ -660,10 +660,7 @@ public class GameworksNativeShare : SingletonMono<GameworksNativeShare>
         yield return new UnityEngine.WaitForSeconds(0.2f);
         jpgStream = null;
         string imagepath = vpath + "/screencapture.jpg";
-        string url2 = url;
-        string title2 = title;
-        string desc2 = desc;
-        GameworksNativeShare.Instance.Share(title2, desc2, url2, imagepath);
+        GameworksNativeShare.Instance.Share(title, desc, url, imagepath);
     }
 
     private System.Collections.IEnumerator shareCoro(
@@ -687,10 +684,7 @@ public class GameworksNativeShare : SingletonMono<GameworksNativeShare>
         yield return new UnityEngine.WaitForSeconds(0.2f);
         jpgStream = null;
         string imagepath = vpath + "/screencapture.jpg";
-        string url2 = url;
-        string title2 = title;
-        string desc2 = desc;
-        GameworksNativeShare.Instance.Share(title2, desc2, url2, imagepath);
+        GameworksNativeShare.Instance.Share(title, desc, url, imagepath);
     }
 
     public void Share(string title, string desc, string url, string imagePath)
@@ -849,8 +843,7 @@ namespace com.norriria.gameworks
 
         public void ReadConfig(string json)
         {
-            var config = Load(json);
-            Config = config;
+            Config = Load(json);
         }
 
         /// <summary>
