@@ -15,13 +15,13 @@ namespace com.norriria.gameworks
         public static string GetSaveDirectory()
         {
             string applicationPathRoot = "";
-            using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (AndroidJavaObject androidJavaObject2 = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    using (AndroidJavaObject androidJavaObject3 = androidJavaObject2.Call<AndroidJavaObject>("getFilesDir"))
+                    using (AndroidJavaObject filesDir = currentActivity.Call<AndroidJavaObject>("getFilesDir"))
                     {
-                        applicationPathRoot = androidJavaObject3.Call<string>("getCanonicalPath");
+                        applicationPathRoot = filesDir.Call<string>("getCanonicalPath");
                     }
                 }
             }
@@ -146,8 +146,7 @@ namespace com.norriria.gameworks
         public static int GetInt(string key)
         {
             PreCheckSaveData();
-            int d = 0;
-            return saveModel.GetInt(key, d);
+            return saveModel.GetInt(key, 0);
         }
 
         public static void SetFloat(string key, float value)
