@@ -887,7 +887,7 @@ namespace com.norriria.gameworks.webview
     [RequireComponent(typeof(RawImage))]
     public class GViewButton : MonoBehaviour, IPointerClickHandler
     {
-        private static float invertTime = 0.5f;
+        private static float clickInterval = 0.5f;
 
         private RawImage webTexture;
 
@@ -931,7 +931,7 @@ namespace com.norriria.gameworks.webview
             float time = Time.time;
             // Clicks within 0.5 seconds of the last accepted click are ignored. lastTime is
             // updated even when the click then does nothing.
-            if ((time - lastTime) < invertTime)
+            if ((time - lastTime) < clickInterval)
             {
                 return;
             }
@@ -969,7 +969,7 @@ namespace com.norriria.gameworks.webview
             // destroyed by then, hence the null check. Errors from applying the texture are
             // swallowed.
             WelletecAdAdc.HTTPFetchTexture(this.gameObject, item.Image,
-                (GameObject parent, Texture2D p) =>
+                (GameObject parent, Texture2D texture) =>
                 {
                     try
                     {
@@ -977,7 +977,7 @@ namespace com.norriria.gameworks.webview
                         {
                             parent.SetActive(true);
                             GViewButton view = parent.GetComponent<GViewButton>();
-                            view.SetWebData(p, item.Link);
+                            view.SetWebData(texture, item.Link);
                         }
                     }
                     catch (Exception)
