@@ -157,9 +157,9 @@ namespace com.norriria.gameworks.webview
 
             // The prefab is chosen by the current screen shape, e.g.
             // "GWWebview/WebviewPanel_landscape" when width > height.
-            GameObject tmpObj = GameObject.Instantiate(Resources.Load(mainPath) as GameObject, tTmpWebviewObj.transform, false);
-            tmpObj.GetComponent<SimpleWebview>().SetOnCloseListener(onClose);
-            tmpObj.GetComponent<SimpleWebview>().ShowWebview(url, isLandscape);
+            GameObject panel = GameObject.Instantiate(Resources.Load(mainPath) as GameObject, tTmpWebviewObj.transform, false);
+            panel.GetComponent<SimpleWebview>().SetOnCloseListener(onClose);
+            panel.GetComponent<SimpleWebview>().ShowWebview(url, isLandscape);
         }
 
         public static void TestWebviewInformation()
@@ -194,13 +194,13 @@ namespace com.norriria.gameworks.webview
                     for (int i = 0; i < (tInfo?.Items.Count ?? 0); i++)
                     {
                         WebAdInfo.AdItem tItem = tInfo.Items[i];
-                        var tmpObj = Instantiate(ItemSample, ItemContents, false);
-                        tmpObj.gameObject.name = "[WebBtn]" + tItem.Link;
+                        var itemButton = Instantiate(ItemSample, ItemContents, false);
+                        itemButton.gameObject.name = "[WebBtn]" + tItem.Link;
                         // Buttons start inactive and not clickable; coroShowWebview enables clicks
                         // once the panel has been shown for 0.2 s.
-                        tmpObj.gameObject.SetActive(false);
-                        tmpObj.HttpFetch(tItem);
-                        viewButtons.Add(tmpObj);
+                        itemButton.gameObject.SetActive(false);
+                        itemButton.HttpFetch(tItem);
+                        viewButtons.Add(itemButton);
                     }
 
                     onSuccess.Invoke();
