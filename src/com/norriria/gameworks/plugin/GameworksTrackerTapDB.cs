@@ -67,8 +67,8 @@ namespace com.norriria.gameworks.plugin
             m_bInitialized = true;
 
             mConfig = new QTapdbConfig();
-            string tString = GWCoreUtils.ReadTextFileFromAssets("TapdbConf.json");
-            mConfig.ReadConfig(tString);
+            string configJson = GWCoreUtils.ReadTextFileFromAssets("TapdbConf.json");
+            mConfig.ReadConfig(configJson);
 
             TapDB.onStart(mConfig.Config.TapDB_Tracker_AppID, mConfig.Config.TapDB_Tracker_ChannelID, GWCoreUtils.GetAppVersion(), true);
 
