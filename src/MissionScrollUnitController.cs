@@ -120,22 +120,22 @@ public class MissionScrollUnitController : MonoBehaviour {
 		int digit = Digit(cNum);
 
 		// 100の位
-		int num1000 = Mathf.FloorToInt(cNum / 100);
+		int num100 = Mathf.FloorToInt(cNum / 100);
 		StarNum100.gameObject.SetActive(3 <= digit);
 
 		// 10の位
-		int num100 = Mathf.FloorToInt((cNum - (num1000 * 100)) / 10);
+		int num10 = Mathf.FloorToInt((cNum - (num100 * 100)) / 10);
 		StarNum10.gameObject.SetActive(2 <= digit);
 		// activeInHierarchy is also false when a parent is inactive, so in that case the tens
 		// digit keeps its old value.
 		if (StarNum10.gameObject.activeInHierarchy) {
-			StarNum10.SetNum(num100, false);
+			StarNum10.SetNum(num10, false);
 		}
 
 		// 1の位
-		int num10 = cNum - (num1000 * 100) - (num100 * 10);
+		int num1 = cNum - (num100 * 100) - (num10 * 10);
 		StarNum1.gameObject.SetActive(true);
-		StarNum1.SetNum(num10, false);
+		StarNum1.SetNum(num1, false);
 
 		Vector3 originPoint1 = StarNum1.transform.localPosition;
 		Vector3 originPoint10 = StarNum10.transform.localPosition;
