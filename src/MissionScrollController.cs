@@ -40,14 +40,14 @@ public class MissionScrollController : MonoBehaviour
                 var unit = Instantiate(MissionScrollUnit, Content.transform).GetComponent<MissionScrollUnitController>();
                 unit.EventOnGetClick.RemoveAllListeners();
                 // Copies of i and the row index are taken so each lambda keeps its own values.
-                int ii = i;
+                int missionNum = i;
                 UnitList.Add(unit);
                 // The row index is the unit's position in UnitList, which matches its child order
                 // because units are only added here, in the same order.
                 int index = UnitList.Count - 1;
                 unit.EventOnGetClick.AddListener(() =>
                 {
-                    OnGetClick(ii, index);
+                    OnGetClick(missionNum, index);
                 });
                 unit.SetMissionUnitParameter(state, mData.starNum, mData.type, mData.value);
             }
