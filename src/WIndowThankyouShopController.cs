@@ -69,38 +69,38 @@ public class WIndowThankyouShopController : MonoBehaviour {
 				Images1.gameObject.SetActive(true);
 				Images2.gameObject.SetActive(false);
 				Images3.gameObject.SetActive(false);
-				Vector3 position1 = new Vector3(buy1, cy, 0f);
-				NoAd3xCoins.gameObject.transform.localPosition = position1;
-				ThunderBat.gameObject.transform.localPosition = position1;
-				LegendBat.gameObject.transform.localPosition = position1;
+				Vector3 solo = new Vector3(buy1, cy, 0f);
+				NoAd3xCoins.gameObject.transform.localPosition = solo;
+				ThunderBat.gameObject.transform.localPosition = solo;
+				LegendBat.gameObject.transform.localPosition = solo;
 				break;
 			case 2:
 				Images1.gameObject.SetActive(false);
 				Images2.gameObject.SetActive(true);
 				Images3.gameObject.SetActive(false);
-				Vector3 position2 = new Vector3(buy2[0], cy, 0f);
-				Vector3 position3 = new Vector3(buy2[1], cy, 0f);
+				Vector3 leftOfTwo = new Vector3(buy2[0], cy, 0f);
+				Vector3 rightOfTwo = new Vector3(buy2[1], cy, 0f);
 				// Without NoAd3xCoins, ThunderBat and LegendBat take the left and right slots.
 				if (isBuyNoAd3xCoinsNow) {
-					NoAd3xCoins.gameObject.transform.localPosition = position2;
-					ThunderBat.gameObject.transform.localPosition = position3;
-					LegendBat.gameObject.transform.localPosition = position3;
+					NoAd3xCoins.gameObject.transform.localPosition = leftOfTwo;
+					ThunderBat.gameObject.transform.localPosition = rightOfTwo;
+					LegendBat.gameObject.transform.localPosition = rightOfTwo;
 				}
 				else {
-					ThunderBat.gameObject.transform.localPosition = position2;
-					LegendBat.gameObject.transform.localPosition = position3;
+					ThunderBat.gameObject.transform.localPosition = leftOfTwo;
+					LegendBat.gameObject.transform.localPosition = rightOfTwo;
 				}
 				break;
 			case 3:
 				Images1.gameObject.SetActive(false);
 				Images2.gameObject.SetActive(false);
 				Images3.gameObject.SetActive(true);
-				Vector3 position4 = new Vector3(buy3[0], cy, 0f);
-				Vector3 position5 = new Vector3(buy3[1], cy, 0f);
-				Vector3 position6 = new Vector3(buy3[2], cy, 0f);
-				NoAd3xCoins.gameObject.transform.localPosition = position4;
-				ThunderBat.gameObject.transform.localPosition = position5;
-				LegendBat.gameObject.transform.localPosition = position6;
+				Vector3 leftOfThree = new Vector3(buy3[0], cy, 0f);
+				Vector3 middleOfThree = new Vector3(buy3[1], cy, 0f);
+				Vector3 rightOfThree = new Vector3(buy3[2], cy, 0f);
+				NoAd3xCoins.gameObject.transform.localPosition = leftOfThree;
+				ThunderBat.gameObject.transform.localPosition = middleOfThree;
+				LegendBat.gameObject.transform.localPosition = rightOfThree;
 				break;
 			// With nothing bought, no layout group or position changes, but the sound and close
 			// button are still set.
