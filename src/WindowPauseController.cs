@@ -64,7 +64,7 @@ public class WindowPauseController : MonoBehaviour
         ButtonClose.onClick.AddListener(OnClose);
 
         // When FirstPlay is 0, the home button is hidden and the play button moves to x = 0 so it
-        // sits in the center. The button is never shown again or moved back within the code shown.
+        // sits in the center. The button is never shown again or moved back.
         if (GameManager.Instance.FirstPlay == 0)
         {
             ButtonHome.gameObject.SetActive(false);
