@@ -503,8 +503,7 @@ public class HomeController : MonoBehaviour {
 
         uiWindowController.ShowLoading();
 
-        string tmpName = uiWindowController.currentNickName;
-        SendScore(tmpName);
+        SendScore(uiWindowController.currentNickName);
     }
 
     private void OpenWindowError() {
@@ -592,8 +591,8 @@ public class HomeController : MonoBehaviour {
             uiHudController.SetCoin(GameManager.Instance.GameData.coin);
             // The level is read again after the coin update rather than taking batLv, so an
             // unowned bat goes from 0 to 1, not to 2.
-            int batLv2 = GameManager.Instance.GameData.batList[GameManager.Instance.GameData.lastBat - 1] + 1;
-            GameManager.Instance.SetGameDataBatList(GameManager.Instance.GameData.lastBat, batLv2);
+            int newBatLv = GameManager.Instance.GameData.batList[GameManager.Instance.GameData.lastBat - 1] + 1;
+            GameManager.Instance.SetGameDataBatList(GameManager.Instance.GameData.lastBat, newBatLv);
         }
 		GameManager.Instance.AnalyticsBatBuy ();
         uiWeaponController.OnBatBuy(GameManager.Instance.GameData);
@@ -618,8 +617,8 @@ public class HomeController : MonoBehaviour {
         if (GameManager.Instance.GameData.coin >= price) {
             GameManager.Instance.SetGameDataCoinNum(false, price);
             uiHudController.SetCoin(GameManager.Instance.GameData.coin);
-            int batLv2 = GameManager.Instance.GameData.batList[GameManager.Instance.GameData.lastBat - 1] + 1;
-            GameManager.Instance.SetGameDataBatList(GameManager.Instance.GameData.lastBat, batLv2);
+            int newBatLv = GameManager.Instance.GameData.batList[GameManager.Instance.GameData.lastBat - 1] + 1;
+            GameManager.Instance.SetGameDataBatList(GameManager.Instance.GameData.lastBat, newBatLv);
         }
 		GameManager.Instance.AnalyticsBatLevelUp ();
         uiWeaponController.OnBatLevelUp(GameManager.Instance.GameData);
