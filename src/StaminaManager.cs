@@ -46,13 +46,13 @@ public class StaminaManager : MonoBehaviour
         var spanSec = span.TotalSeconds;
 
         // 何分ご？
-        var restMin = (int)spanSec / 599;
+        var recoveredStamina = (int)spanSec / 599;
         var nextRestSec = (int)spanSec % 599;
 
-        CustomDebug.log("回復した数 = " + restMin);
+        CustomDebug.log("回復した数 = " + recoveredStamina);
         CustomDebug.log("次の回復まで　：" + nextRestSec);
 
-        nowStamina += restMin;
+        nowStamina += recoveredStamina;
 
         // If the leftover time is more than the remaining countdown, that countdown has also
         // finished: one more point, and the countdown wraps. With 50 left and 102 elapsed it
