@@ -52,13 +52,13 @@ public class StatusAtkGaugeController : MonoBehaviour
             num10Con.gameObject.SetActive(true);
             num100Con.gameObject.SetActive(true);
 
-            int calc1000 = Mathf.FloorToInt(currentNum / 100);
-            int calc100 = Mathf.FloorToInt((currentNum - (calc1000 * 100)) / 10);
-            int calc10 = currentNum - (calc1000 * 100) - (calc100 * 10);
+            int calc100 = Mathf.FloorToInt(currentNum / 100);
+            int calc10 = Mathf.FloorToInt((currentNum - (calc100 * 100)) / 10);
+            int calc1 = currentNum - (calc100 * 100) - (calc10 * 10);
 
-            num100Con.SetNum(calc1000, false);
-            num10Con.SetNum(calc100, false);
-            num1Con.SetNum(calc10, false);
+            num100Con.SetNum(calc100, false);
+            num10Con.SetNum(calc10, false);
+            num1Con.SetNum(calc1, false);
         }
     }
 
