@@ -315,7 +315,7 @@ public class UiController : MonoBehaviour
     /// Example: dmg 25 gives steps of 2.5 on the gauge, while the shown number goes 3, 6, 9 ... up
     /// to 24 and then stops, because 27 would pass 25.
     /// </summary>
-    IEnumerator BatHpGaugeAnimation(float enemyHp, float beforeHp, float dmg)
+    IEnumerator BatHpGaugeAnimation(float batHp, float beforeHp, float dmg)
     {
         int sDmg = 0;
         for(int i = 0; i < 10; i++){ 
@@ -335,7 +335,7 @@ public class UiController : MonoBehaviour
 
         // The gauge is set to the exact target and the full damage is shown after the loop, so
         // float steps and rounding never leave an off value on screen.
-        batHpGauge.value = enemyHp;
+        batHpGauge.value = batHp;
         SetBatDamageNum((int)dmg);
     }
 
