@@ -16,8 +16,8 @@ public class TimingBoardController : MonoBehaviour {
 	void Awake(){
 		timingIconList = new List<GameObject> ();
 		for (int i = 0; i < 20;i++){
-			string str = "timing" + (i + 1);
-			GameObject icon = GameObject.Find (str);
+			string iconName = "timing" + (i + 1);
+			GameObject icon = GameObject.Find (iconName);
 			icon.SetActive (false);
 			timingIconList.Add (icon);
 		}
