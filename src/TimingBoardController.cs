@@ -88,7 +88,7 @@ public class TimingBoardController : MonoBehaviour {
 			} else {
 				//最後の一点
 				image.DOFade (1, 0.2f)
-					.SetDelay (0.05f * (float)i)
+					.SetDelay (0.05f * i)
 					.OnComplete (OnSet);
 			}
 
