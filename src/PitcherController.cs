@@ -72,25 +72,25 @@ public class PitcherController : MonoBehaviour
         }
         // On stage 8, ballId must hold an integer after its first underscore. The default empty id
         // has no second part and throws here.
-        var tmpArray = ballId.Split('_');
-        int tmpStageNum = int.Parse(tmpArray[1]);
+        var idParts = ballId.Split('_');
+        int ballNum = int.Parse(idParts[1]);
         // Ids 8 to 10 reuse the animation and sound of balls 5 to 7.
         if(ballId == "EnemyBall8_8") {
             animator.Play("Pitching_Ball5");
-            tmpStageNum = 5;
+            ballNum = 5;
         } else if(ballId == "EnemyBall8_9") {
             animator.Play("Pitching_Ball6");
-            tmpStageNum = 6;
+            ballNum = 6;
         } else if(ballId == "EnemyBall8_10") {
             animator.Play("Pitching_Ball7");
-            tmpStageNum = 7;
+            ballNum = 7;
         } else {
-            animator.Play("Pitching_Ball" + tmpArray[1]);
+            animator.Play("Pitching_Ball" + idParts[1]);
         }
         // This is a 1-based index into seThrowList. For example, "EnemyBall8_3" selects index 2,
         // and "EnemyBall8_9" selects index 5. It is kept so that BallThrow plays the sound
         // matching this pitch.
-        seThrow8 =seThrowList[tmpStageNum - 1];
+        seThrow8 =seThrowList[ballNum - 1];
     }
 
     private void BallThrow()
