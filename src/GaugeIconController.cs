@@ -136,15 +136,13 @@ public class GaugeIconController : MonoBehaviour
                 //iconによって上下左右に限らず共通なもの
                 default:
                     // iconNum must be 1 to 12, or the list index throws.
-                    Sprite icon = IconSpriteList[iconNum - 1];
-                    image.sprite = icon;
+                    image.sprite = IconSpriteList[iconNum - 1];
                     break;
             }
         }
         else
         {
-            Sprite icon = IconSpriteList[iconNum - 1];
-            image.sprite = icon;
+            image.sprite = IconSpriteList[iconNum - 1];
         }
     }
 }
