@@ -11,7 +11,7 @@ public class CameraAspectComponents : MonoBehaviour
 		Camera cam = this.gameObject.GetComponent<Camera>();
 		// The result is the design aspect over the screen aspect. A 1136x640 design on a 2340x1080
 		// screen gives 1.775/2.1667 ≈ 0.82.
-		float scaleheight = (((float)_sizeH)/_sizeW)/(((float)Screen.height)/Screen.width);
+		float scaleheight = (_sizeH/_sizeW)/(((float)Screen.height)/Screen.width);
 		if(scaleheight > 1)
 		{
 			float scalewidth = 1 / scaleheight;

@@ -18,7 +18,7 @@ public class CameraAspectComponents2: MonoBehaviour
 
         // Only screens narrower than 9:16 change the size. For 1080x2340 the size is
         // 2340/1080*640/2 ≈ 693.
-        if ((float) width/height < (float) DesignRatioW/DesignRatioH)
+        if ((float) width/height < DesignRatioW/DesignRatioH)
         {
             var value = (float) height/width*MaxDesignWidth/2;
             GetComponent<Camera>().backgroundColor = new Color(0, 0, 0, 0.1f);
