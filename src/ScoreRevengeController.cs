@@ -75,12 +75,12 @@ public class ScoreRevengeController : MonoBehaviour
         int plusNum = 0;
         // Integer division drops the remainder. For example, 100 / 45 = 2, so the count reaches
         // only 90 before the final SetScore shows 100.
-        int p = (int)UnityEngine.Mathf.Floor(score / 45);
+        int step = (int)UnityEngine.Mathf.Floor(score / 45);
         for (int i = 0; i < 45; i++)
         {
             SoundManager.Instance.PlaySE(SoundData.SE_UI_RESULT_COIN_COUNT);
             yield return null;
-            plusNum += p;
+            plusNum += step;
             // Intermediate values never reach or pass the final score. The exact value is set
             // after the loop.
             if (plusNum < score)
@@ -99,65 +99,65 @@ public class ScoreRevengeController : MonoBehaviour
     /// <param name="cNum">スコア</param>
     private void SetScore(int cNum)
     {
-        int d = Digit(cNum);
-        int d1 = (int)UnityEngine.Mathf.Floor(cNum / 10000000);
+        int digit = Digit(cNum);
+        int num10m = (int)UnityEngine.Mathf.Floor(cNum / 10000000);
         // activeInHierarchy is also false when this board's parent is inactive. In that case the
         // digit is not set.
-        HighScoreNum10m.gameObject.SetActive(d >= 8);
+        HighScoreNum10m.gameObject.SetActive(digit >= 8);
         if (HighScoreNum10m.gameObject.activeInHierarchy)
         {
-            HighScoreNum10m.SetNum(d1);
+            HighScoreNum10m.SetNum(num10m);
         }
 
-        int d2 = (int)UnityEngine.Mathf.Floor((cNum - (d1 * 10000000)) / 1000000);
-        HighScoreNum1m.gameObject.SetActive(d >= 7);
-        HighScoreNumComma1m.gameObject.SetActive(d >= 7);
+        int num1m = (int)UnityEngine.Mathf.Floor((cNum - (num10m * 10000000)) / 1000000);
+        HighScoreNum1m.gameObject.SetActive(digit >= 7);
+        HighScoreNumComma1m.gameObject.SetActive(digit >= 7);
         if (HighScoreNum1m.gameObject.activeInHierarchy)
         {
-            HighScoreNum1m.SetNum(d2);
+            HighScoreNum1m.SetNum(num1m);
         }
 
 
-        int d3 = (int)UnityEngine.Mathf.Floor((cNum - (d1 * 10000000) - (d2 * 1000000)) / 100000);
-        HighScoreNum100t.gameObject.SetActive(d >= 6);
+        int num100t = (int)UnityEngine.Mathf.Floor((cNum - (num10m * 10000000) - (num1m * 1000000)) / 100000);
+        HighScoreNum100t.gameObject.SetActive(digit >= 6);
         if (HighScoreNum100t.gameObject.activeInHierarchy)
         {
-            HighScoreNum100t.SetNum(d3);
+            HighScoreNum100t.SetNum(num100t);
         }
 
-        int d4 = (int)UnityEngine.Mathf.Floor((cNum - (d1 * 10000000) - (d2 * 1000000) - (d3 * 100000)) / 10000);
-        HighScoreNum10t.gameObject.SetActive(d >= 5);
+        int num10t = (int)UnityEngine.Mathf.Floor((cNum - (num10m * 10000000) - (num1m * 1000000) - (num100t * 100000)) / 10000);
+        HighScoreNum10t.gameObject.SetActive(digit >= 5);
         if (HighScoreNum10t.gameObject.activeInHierarchy)
         {
-            HighScoreNum10t.SetNum(d4);
+            HighScoreNum10t.SetNum(num10t);
         }
 
-        int d5 = (int)UnityEngine.Mathf.Floor((cNum - (d1 * 10000000) - (d2 * 1000000) - (d3 * 100000) - (d4 * 10000)) / 1000);
-        HighScoreNum1t.gameObject.SetActive(d >= 4);
-        HighScoreNumComma1t.gameObject.SetActive(d >= 4);
+        int num1t = (int)UnityEngine.Mathf.Floor((cNum - (num10m * 10000000) - (num1m * 1000000) - (num100t * 100000) - (num10t * 10000)) / 1000);
+        HighScoreNum1t.gameObject.SetActive(digit >= 4);
+        HighScoreNumComma1t.gameObject.SetActive(digit >= 4);
         if (HighScoreNum1t.gameObject.activeInHierarchy)
         {
-            HighScoreNum1t.SetNum(d5);
+            HighScoreNum1t.SetNum(num1t);
         }
 
-        int d6 = (int)UnityEngine.Mathf.Floor((cNum - (d1 * 10000000) - (d2 * 1000000) - (d3 * 100000) - (d4 * 10000) - (d5 * 1000)) / 100);
-        HighScoreNum100.gameObject.SetActive(d >= 3);
+        int num100 = (int)UnityEngine.Mathf.Floor((cNum - (num10m * 10000000) - (num1m * 1000000) - (num100t * 100000) - (num10t * 10000) - (num1t * 1000)) / 100);
+        HighScoreNum100.gameObject.SetActive(digit >= 3);
         if (HighScoreNum100.gameObject.activeInHierarchy)
         {
-            HighScoreNum100.SetNum(d6);
+            HighScoreNum100.SetNum(num100);
         }
 
-        int d7 = (int)UnityEngine.Mathf.Floor((cNum - (d1 * 10000000) - (d2 * 1000000) - (d3 * 100000) - (d4 * 10000) - (d5 * 1000) - (d6 * 100)) / 10);
-        HighScoreNum10.gameObject.SetActive(d >= 2);
+        int num10 = (int)UnityEngine.Mathf.Floor((cNum - (num10m * 10000000) - (num1m * 1000000) - (num100t * 100000) - (num10t * 10000) - (num1t * 1000) - (num100 * 100)) / 10);
+        HighScoreNum10.gameObject.SetActive(digit >= 2);
         if (HighScoreNum10.gameObject.activeInHierarchy)
         {
-            HighScoreNum10.SetNum(d7);
+            HighScoreNum10.SetNum(num10);
         }
 
         // The ones digit is always shown, so 0 displays as "0".
-        int d8 = (cNum - (d1 * 10000000) - (d2 * 1000000) - (d3 * 100000) - (d4 * 10000) - (d5 * 1000) - (d6 * 100) - (d7 * 10));
+        int num1 = (cNum - (num10m * 10000000) - (num1m * 1000000) - (num100t * 100000) - (num10t * 10000) - (num1t * 1000) - (num100 * 100) - (num10 * 10));
         HighScoreNum1.gameObject.SetActive(true);
-        HighScoreNum1.SetNum(d8);
+        HighScoreNum1.SetNum(num1);
     }
 
     /// <summary>
