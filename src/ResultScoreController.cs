@@ -39,10 +39,10 @@ public class ResultScoreController : MonoBehaviour
         ButtonHome.gameObject.SetActive(false);
         fukidashiController.gameObject.SetActive(false);
         // Both boards start offset to x = 232 so SetAndShowScore can slide them in to x = 0.
-        var localPos1 = timingBoardController.gameObject.transform.localPosition;
-        timingBoardController.gameObject.transform.localPosition = new Vector3(232, localPos1.y, localPos1.z);
-        var localPos2 = coinBoardController.gameObject.transform.localPosition;
-        coinBoardController.gameObject.transform.localPosition = new Vector3(232, localPos2.y, localPos2.z);
+        var timingBoardPos = timingBoardController.gameObject.transform.localPosition;
+        timingBoardController.gameObject.transform.localPosition = new Vector3(232, timingBoardPos.y, timingBoardPos.z);
+        var coinBoardPos = coinBoardController.gameObject.transform.localPosition;
+        coinBoardController.gameObject.transform.localPosition = new Vector3(232, coinBoardPos.y, coinBoardPos.z);
     }
 
     public void SetAndShowScore(List<string> hTimingList, int cNum, bool iWin)

@@ -287,9 +287,9 @@ public class ResultScoreRevengeController : MonoBehaviour
             {
                 // HOMEボタンフェードイン
                 CanvasGroup ButtonHomeGroup = ButtonHome.gameObject.GetComponent<CanvasGroup>();
-                Vector3 button = ButtonHome.gameObject.transform.localPosition;
+                Vector3 buttonPos = ButtonHome.gameObject.transform.localPosition;
                 // With no bubble beside it, the home button is moved to X 0.
-                ButtonHome.gameObject.transform.localPosition = new Vector3(0, button.y, button.z);
+                ButtonHome.gameObject.transform.localPosition = new Vector3(0, buttonPos.y, buttonPos.z);
                 ButtonHomeGroup.DOFade(1, 0.25f).SetDelay(0f);
             }
         }
@@ -333,8 +333,8 @@ public class ResultScoreRevengeController : MonoBehaviour
         buttonHomeGroup.alpha = 0f;
         ButtonHome.onClick.AddListener(GoHome);
 
-        Vector3 button = ButtonHome.gameObject.transform.localPosition;
-        ButtonHome.gameObject.transform.localPosition = new Vector3(0, button.y, button.z);
+        Vector3 buttonPos = ButtonHome.gameObject.transform.localPosition;
+        ButtonHome.gameObject.transform.localPosition = new Vector3(0, buttonPos.y, buttonPos.z);
         buttonHomeGroup.DOFade(1, 0.25f).SetDelay(0.2f);
     }
 
@@ -356,8 +356,8 @@ public class ResultScoreRevengeController : MonoBehaviour
             {
                 CustomDebug.log("[ResultScoreController] 広告最後まで完了");
                 fukidashiController.HideFukidashi();
-                Vector3 button = ButtonHome.gameObject.transform.localPosition;
-                ButtonHome.gameObject.transform.localPosition = new Vector3(0, button.y, button.z);
+                Vector3 buttonPos = ButtonHome.gameObject.transform.localPosition;
+                ButtonHome.gameObject.transform.localPosition = new Vector3(0, buttonPos.y, buttonPos.z);
                 playAdEvent.Invoke();
             },
             delegate ()
