@@ -62,7 +62,7 @@ public class HitBallController : MonoBehaviour
     }
 
     /// <summary>
-    /// Not called from code here; presumably raised by an animation event when the ball explodes.
+    /// Raised by an animation event when the ball explodes.
     /// </summary>
     private void Explotion()
     {

@@ -452,9 +452,9 @@ public class StageDetailController : MonoBehaviour
         PlayButtonSet(currentStamina);
     }
 
-    public void SetIsAnimating(bool isA)
+    public void SetIsAnimating(bool isAnimating)
     {
-        isOpenAnimating = isA;
+        isOpenAnimating = isAnimating;
     }
 
     public void SetRevengeDetail(int score, int stageClearNum, List<List<int>> starList, List<int> staminaList, int lastDifficulty, int currentStamina)

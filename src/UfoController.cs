@@ -39,8 +39,8 @@ public class UfoController : MonoBehaviour
     }
 
     /// <summary>
-    /// Not called from code here; it is expected as an animation event at the end of a clip and
-    /// fires myEvent for listeners such as UfoManager.
+    /// Raised by an animation event at the end of a clip; fires myEvent for listeners such as
+    /// UfoManager.
     /// </summary>
     private void EndAnimation()
     {
@@ -61,9 +61,9 @@ public class UfoController : MonoBehaviour
 	    SoundManager.Instance.PlaySE(SoundData.SE_GAME_UFO_EXPLOSION, 0.0f);
     }
 
-    public void SetActiveUfo(bool boo)
+    public void SetActiveUfo(bool isActive)
     {
-	    this.gameObject.SetActive(boo);
+	    this.gameObject.SetActive(isActive);
     }
     
     // animationのyとpositionの再生でUFOの運動がflickeringするのを抑制する.

@@ -483,7 +483,7 @@ public class WeaponDetailController : MonoBehaviour {
   /// <summary>
   /// While true, all four button handlers ignore taps; the caller sets it around tile animations.
   /// </summary>
-  public void SetIsAnimating(bool isA) {
-    isAnimating = isA;
+  public void SetIsAnimating(bool isAnimating) {
+    this.isAnimating = isAnimating;
   }
 }

@@ -6,8 +6,7 @@ namespace com.norriria.gameworks
 {
     /// <summary>
     /// The game's store: products, prices and purchases, handed on to the platform's payment
-    /// manager. The sources hold no store bridge but GameworkPaymentPCStubMgr, so it serves every
-    /// platform; its store dialog answers unpaid.
+    /// manager. GameworkPaymentPCStubMgr serves every platform; its store dialog answers unpaid.
     /// </summary>
     public class GameworkPaymentMgr : SingletonMono<GameworkPaymentMgr>
     {
