@@ -62,38 +62,38 @@ public class StageDetailController : MonoBehaviour
 
     void Awake()
     {
-        ButtonEasy = base.gameObject.transform.Find("ButtonEasy").GetComponent<Button>();
-        ButtonNormal = base.gameObject.transform.Find("ButtonNormal").GetComponent<Button>();
-        ButtonHard = base.gameObject.transform.Find("ButtonHard").GetComponent<Button>();
-        ButtonEx = base.gameObject.transform.Find("ButtonEx").GetComponent<Button>();
-        ButtonNormalDisable = base.gameObject.transform.Find("ButtonNormalDisable").GetComponent<Image>();
-        ButtonHardDisable = base.gameObject.transform.Find("ButtonHardDisable").GetComponent<Image>();
-        ButtonExDisable = base.gameObject.transform.Find("ButtonExDisable").GetComponent<Image>();
-        FrameEasy = base.gameObject.transform.Find("FrameEasy").GetComponent<Image>();
-        FrameNormal = base.gameObject.transform.Find("FrameNormal").GetComponent<Image>();
-        FrameHard = base.gameObject.transform.Find("FrameHard").GetComponent<Image>();
-        FrameEx = base.gameObject.transform.Find("FrameEx").GetComponent<Image>();
-        FrameTopEasy = base.gameObject.transform.Find("FrameTopEasy").GetComponent<Image>();
-        FrameTopNormal = base.gameObject.transform.Find("FrameTopNormal").GetComponent<Image>();
-        FrameTopHard = base.gameObject.transform.Find("FrameTopHard").GetComponent<Image>();
-        FrameTopEx = base.gameObject.transform.Find("FrameTopEx").GetComponent<Image>();
+        ButtonEasy = gameObject.transform.Find("ButtonEasy").GetComponent<Button>();
+        ButtonNormal = gameObject.transform.Find("ButtonNormal").GetComponent<Button>();
+        ButtonHard = gameObject.transform.Find("ButtonHard").GetComponent<Button>();
+        ButtonEx = gameObject.transform.Find("ButtonEx").GetComponent<Button>();
+        ButtonNormalDisable = gameObject.transform.Find("ButtonNormalDisable").GetComponent<Image>();
+        ButtonHardDisable = gameObject.transform.Find("ButtonHardDisable").GetComponent<Image>();
+        ButtonExDisable = gameObject.transform.Find("ButtonExDisable").GetComponent<Image>();
+        FrameEasy = gameObject.transform.Find("FrameEasy").GetComponent<Image>();
+        FrameNormal = gameObject.transform.Find("FrameNormal").GetComponent<Image>();
+        FrameHard = gameObject.transform.Find("FrameHard").GetComponent<Image>();
+        FrameEx = gameObject.transform.Find("FrameEx").GetComponent<Image>();
+        FrameTopEasy = gameObject.transform.Find("FrameTopEasy").GetComponent<Image>();
+        FrameTopNormal = gameObject.transform.Find("FrameTopNormal").GetComponent<Image>();
+        FrameTopHard = gameObject.transform.Find("FrameTopHard").GetComponent<Image>();
+        FrameTopEx = gameObject.transform.Find("FrameTopEx").GetComponent<Image>();
 
-        ButtonHell = base.gameObject.transform.Find("ButtonHell").GetComponent<Button>();
-        ButtonHellDisable = base.gameObject.transform.Find("ButtonHellDisable").GetComponent<Image>();
-        FrameHell = base.gameObject.transform.Find("FrameHell").GetComponent<Image>();
-        ButtonHeaven = base.gameObject.transform.Find("ButtonHeaven").GetComponent<Button>();
-        ButtonHeavenDisable = base.gameObject.transform.Find("ButtonHeavenDisable").GetComponent<Image>();
-        FrameHeaven = base.gameObject.transform.Find("FrameHeaven").GetComponent<Image>();
+        ButtonHell = gameObject.transform.Find("ButtonHell").GetComponent<Button>();
+        ButtonHellDisable = gameObject.transform.Find("ButtonHellDisable").GetComponent<Image>();
+        FrameHell = gameObject.transform.Find("FrameHell").GetComponent<Image>();
+        ButtonHeaven = gameObject.transform.Find("ButtonHeaven").GetComponent<Button>();
+        ButtonHeavenDisable = gameObject.transform.Find("ButtonHeavenDisable").GetComponent<Image>();
+        FrameHeaven = gameObject.transform.Find("FrameHeaven").GetComponent<Image>();
 
         isOpenAnimating = false;
 
-        missionStageController = base.gameObject.transform.Find("MissionStage").GetComponent<MissionStageController>();
-        missionRevengeController = base.gameObject.transform.Find("MissionRevenge").GetComponent<MissionRevengeController>();
-        ButtonPlayBall = base.gameObject.transform.Find("ButtonPlayBall").GetComponent<Button>();
+        missionStageController = gameObject.transform.Find("MissionStage").GetComponent<MissionStageController>();
+        missionRevengeController = gameObject.transform.Find("MissionRevenge").GetComponent<MissionRevengeController>();
+        ButtonPlayBall = gameObject.transform.Find("ButtonPlayBall").GetComponent<Button>();
         buttonPlayBallController = ButtonPlayBall.GetComponent<ButtonPlayBallController>();
-        buttonPlayBallDisController = base.gameObject.transform.Find("ButtonPlayBallDisable").GetComponent<ButtonPlayBallController>();
+        buttonPlayBallDisController = gameObject.transform.Find("ButtonPlayBallDisable").GetComponent<ButtonPlayBallController>();
 
-        fukidashiController = base.gameObject.transform.Find("FukidashiAd").GetComponent<FukidashiController>();
+        fukidashiController = gameObject.transform.Find("FukidashiAd").GetComponent<FukidashiController>();
     }
 
     public void SetStageDetail(int stageClearNum, List<List<int>> starList, List<int> staminaList, int lastDifficulty, int currentStamina)
@@ -279,7 +279,7 @@ public class StageDetailController : MonoBehaviour
     /// </summary>
     public void ShowAnimation()
     {
-        CanvasGroup myCanvasGroup = base.gameObject.GetComponent<CanvasGroup>();
+        CanvasGroup myCanvasGroup = gameObject.GetComponent<CanvasGroup>();
         myCanvasGroup.alpha = 0f;
         myCanvasGroup.DOFade(1f, 0.5f);
     }
